@@ -5,6 +5,22 @@ public class GlobalData : MonoBehaviour {
 	public static int ONLINE_GAME;
 	public static Eurocup currenteurocup;
 
+	/** KEEPER DECISIONS, AS AnimationController's KEEPER_* ids */
+	public static class typesKeeper {
+		public const int noneSelected = -1;
+		public const int leftJump = 6;		// KEEPER_JUMPING_LEFT
+		public const int rightJump = 5;		// KEEPER_JUMPING_RIGHT
+		public const int centralJump = 4;	// KEEPER_JUMPING
+		public const int runForwards = 2;	// KEEPER_RUNNING
+	}
+
+	public static class typesAnimKeeper {
+		public const int keeperIdle = 0;		// KEEPER_STOPPED
+		public const int keeperRun = 2;			// KEEPER_RUNNING
+		public const int keeperWin = 11;		// KEEPER_CELEBRATION
+		public const int keeperLosePenalty = 12;	// KEEPER_SORROW
+	}
+
 	/**FLAG FOR KNOW THE CURRENT VERSION*/
 	public static bool isLite = true;
 	public static bool isAmazon = false;

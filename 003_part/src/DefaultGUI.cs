@@ -60,6 +60,7 @@ public class DefaultGUI : MonoBehaviour
 	public static void loadSkin() {
 		if(default_skin == null) {
 			mobileIntegration.inicializar(GlobalData.getUrlCurrent(), GlobalData.isLite);
+			LocaleManager.loadCurrentLocale();
 			float proportion = ((float)Screen.width+0) / ((float)Screen.height+0);
 			finalw = 960;
 			finalh = (finalw) / proportion;
@@ -336,6 +337,18 @@ public class DefaultGUI : MonoBehaviour
 	public virtual void CustomStart() {}
 	public virtual void CustomUpdate() {}
 	public virtual void CustomGUI() {}
+	public virtual void startAnimUpdate(float size) {}
+	public virtual void startAnimUpdate2(float size) {}
+	public virtual void startSkipUpdate(float size) {}
+	public virtual void startAnimAlpha(float size) {}
+	public virtual void start2AnimAlpha() {}
+	public virtual void startAnimComplete() {}
+	public virtual void saveState() {}
+	public virtual void DoMyWindow(int wid) {}
+	public virtual IEnumerator downloadTexture() { yield break; }
+	public virtual void drawText(float x, float y, float w, float h, string t, Color c, TextAnchor a) {}
+	public virtual void drawText(float x, float y, float w, float h, int t, Color c, TextAnchor a) {}
+	public virtual void showPartido(Partido p, Rect r, float extra, int fase, int pos) {}
 
 	public static Rect getRectText(Texture tex, TextAnchor anchor) {
 		return getRectText(tex, anchor, 0, 0);
@@ -457,22 +470,22 @@ public class DefaultGUI : MonoBehaviour
 		if(Time.realtimeSinceStartup - last_move_time <= 0.2f)
 			return;
 			
-		if(Input.GetKeyDown(KeyCode.LeftArrow) || CustomInputManager.GetAxis("X") < -0.4f || CustomInputManager.GetAxis("X",1) < -0.4f)
+		if(Input.GetKeyDown(KeyCode.LeftArrow) || CustomInputManager.GetAxis("X",0) < -0.4f || CustomInputManager.GetAxis("X",1) < -0.4f)
 		{
 			last_move_time = Time.realtimeSinceStartup;
 			goLeftButton();
 		}
-		else if(Input.GetKeyDown(KeyCode.RightArrow) || CustomInputManager.GetAxis("X") > 0.4f || CustomInputManager.GetAxis("X",1) > 0.4f)
+		else if(Input.GetKeyDown(KeyCode.RightArrow) || CustomInputManager.GetAxis("X",0) > 0.4f || CustomInputManager.GetAxis("X",1) > 0.4f)
 		{
 			last_move_time = Time.realtimeSinceStartup;
 			goRightButton();
 		}
-		else if(Input.GetKeyDown(KeyCode.UpArrow) || CustomInputManager.GetAxis("Y") < -0.4f || CustomInputManager.GetAxis("Y",1) < -0.4f)
+		else if(Input.GetKeyDown(KeyCode.UpArrow) || CustomInputManager.GetAxis("Y",0) < -0.4f || CustomInputManager.GetAxis("Y",1) < -0.4f)
 		{
 			last_move_time = Time.realtimeSinceStartup;
 			goUpButton();
 		}
-		else if(Input.GetKeyDown(KeyCode.DownArrow) || CustomInputManager.GetAxis("Y") > 0.4f || CustomInputManager.GetAxis("Y",1) > 0.4f)
+		else if(Input.GetKeyDown(KeyCode.DownArrow) || CustomInputManager.GetAxis("Y",0) > 0.4f || CustomInputManager.GetAxis("Y",1) > 0.4f)
 		{
 			last_move_time = Time.realtimeSinceStartup;
 			goDownButton();
@@ -503,7 +516,7 @@ public class DefaultGUI : MonoBehaviour
 		
 		if(!value)
 		{
-			value = CustomInputManager.GetButton("O");
+			value = CustomInputManager.GetButton("O",0);
 		}
 		
 		if(!value)
@@ -525,7 +538,7 @@ public class DefaultGUI : MonoBehaviour
 		
 		if(!value)
 		{
-			value = CustomInputManager.GetButton("A");
+			value = CustomInputManager.GetButton("A",0);
 		}
 		
 		if(!value)
@@ -542,7 +555,7 @@ public class DefaultGUI : MonoBehaviour
 		
 		if(!value)
 		{
-			value = CustomInputManager.GetButton("O");
+			value = CustomInputManager.GetButton("O",0);
 		}
 		
 		if(!value)
@@ -559,7 +572,7 @@ public class DefaultGUI : MonoBehaviour
 		
 		if(!value)
 		{
-			value = CustomInputManager.GetButton("A");
+			value = CustomInputManager.GetButton("A",0);
 		}
 		
 		if(!value)

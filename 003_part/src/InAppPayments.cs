@@ -37,7 +37,7 @@ public class InAppPayments : MonoBehaviour {
 
     public static bool query_products_received;
 
-    public override void Awake() {
+    public void Awake() {
         if (instance != null && instance != this) {
             //If we're awake and there's already an object set to "instance", we need to destroy this
             Destroy(this.gameObject);
@@ -50,7 +50,7 @@ public class InAppPayments : MonoBehaviour {
 
     //stuff that handles coming out of app and back in 
 
-    public override void OnApplicationPause() {
+    public void OnApplicationPause() {
         has_paused = true;
     }
 
@@ -69,14 +69,14 @@ public class InAppPayments : MonoBehaviour {
         mobileIntegration.startPurchaseInApp(name);
     }
 
-    public override void purchaseCompleteCallback(string productId) {
+    public void purchaseCompleteCallback(string productId) {
         response_received = true;
         mobileIntegration.unityMessageRead();
 
         GlobalPayments.inAppbillingCallback(productId, 0);
     }
 
-    public override void purchaseCancelledCallback(string productId) {
+    public void purchaseCancelledCallback(string productId) {
         response_received = true;
 
         mobileIntegration.unityMessageRead();
@@ -84,7 +84,7 @@ public class InAppPayments : MonoBehaviour {
         responseCode = STATE_PENDING;
     }
 
-    public override void purchaseErrorCallback(string productId) {
+    public void purchaseErrorCallback(string productId) {
         response_received = true;
 
         mobileIntegration.unityMessageRead();
@@ -92,11 +92,11 @@ public class InAppPayments : MonoBehaviour {
         responseCode = STATE_PENDING;
     }
 
-    public override void purchaseRestoreCallbackSingleProduct(string product) {
+    public void purchaseRestoreCallbackSingleProduct(string product) {
         GlobalPayments.inAppbillingCallback(product, 0);
     }
 
-    public override void purchaseRestoreCallback(string productList) {
+    public void purchaseRestoreCallback(string productList) {
         mobileIntegration.unityMessageRead();
 
         var array = (JSONParse.JSONParse(productList)) as UnityScript.Lang.Array;
@@ -106,7 +106,7 @@ public class InAppPayments : MonoBehaviour {
         }
     }
 
-    public override void productsLoadedCallback() {}
+    public void productsLoadedCallback() {}
 
     public static InAppProduct getInAppProduct(string productId) {
         foreach (var obj in GlobalPayments.ProductsList) {
@@ -117,7 +117,7 @@ public class InAppPayments : MonoBehaviour {
         return null;
     }
 
-    public override void Start() {
+    public void Start() {
         if (GlobalData.isAmazon) {
             GameObject gameObj = GameObject.Find("AmazonIAPManager");
 
@@ -131,7 +131,7 @@ public class InAppPayments : MonoBehaviour {
         }
     }
 
-    public override void OnApplicationFocus(bool focusStatus) {
+    public void OnApplicationFocus(bool focusStatus) {
         if (focusStatus == true) {
             if (has_paused) {
                 has_paused = false;
@@ -139,7 +139,7 @@ public class InAppPayments : MonoBehaviour {
         }
     }
 
-    public override void Update() {
+    public void Update() {
         if (Mathf.Floor(Time.realtimeSinceStartup) > previousTime) {
             previousTime = (int) Mathf.Floor(Time.realtimeSinceStartup);
 

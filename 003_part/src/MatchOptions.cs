@@ -22,7 +22,7 @@ public class MatchOptions : DefaultGUI
         base.has_bg = true;
         base.title = "Options";
         base.title_anim = true;
-        this.bar = new DefaultGUI.GUIObject("newGUI/fondo_box", 4, 0f, 0f, null);
+        this.bar = new DefaultGUI.GUIObject("newGUI/fondo_box", (TextAnchor)4, 0f, 0f, null);
         this.rtitle = new Rect((float)160 * DefaultGUI.xp, (float)350 * DefaultGUI.yp + this.bar.rect.yMin, (float)600 * DefaultGUI.xp, (float)40 * DefaultGUI.yp);
         int @int = PlayerPrefs.GetInt("DifficultyLevel", 0);
         int int2 = PlayerPrefs.GetInt("Duration", 1);

@@ -27,9 +27,9 @@ public class SelectTactic : DefaultGUI
         base.title = "Select your tactic";
         base.has_bg = true;
         base.title_anim = true;
-        this.bg = new DefaultGUI.GUIObject("newGUI/fondo_grupos", 4, 0f, 0f, null);
-        this.box = new DefaultGUI.GUIObject("newGUI/menu_tactics", 4, -225f, 0f, null);
-        this.map = new DefaultGUI.GUIObject("newGUI/camp_futbol", 4, 144f, 16f, null);
+        this.bg = new DefaultGUI.GUIObject("newGUI/fondo_grupos", (TextAnchor)4, 0f, 0f, null);
+        this.box = new DefaultGUI.GUIObject("newGUI/menu_tactics", (TextAnchor)4, -225f, 0f, null);
+        this.map = new DefaultGUI.GUIObject("newGUI/camp_futbol", (TextAnchor)4, 144f, 16f, null);
         this.pin = new DefaultGUI.GUIObject("newGUI/fitxa_tactica", 0, 0f, 0f, null);
         this.rtitle = new Rect(this.box.rect.xMin, this.box.rect.yMin + 5f * DefaultGUI.yp, 310f * DefaultGUI.xp, 40f * DefaultGUI.yp);
         this.botons = new DefaultGUI.GUIObject[this.tactics.Length];

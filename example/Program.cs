@@ -1,0 +1,13 @@
+// Starts the game at the main menu, then runs the commands typed on standard input, one a line (see README.md).
+using System;
+using UnityEngine;
+
+Host host = new Host();
+host.Frame();
+string line = "";
+do
+{
+	string said = host.Run(line);
+	if (said != "") Console.WriteLine(said);
+} while (!host.quit && (line = Console.ReadLine()) != null);
+PlayerPrefs.Save();
