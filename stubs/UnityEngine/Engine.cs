@@ -180,7 +180,7 @@ namespace UnityEngine
 		{
 			o.destroyed = true;
 			GameObject go = o as GameObject;
-			if (go == null)
+			if ((object)go == null)
 			{
 				Component c = (Component)o;
 				c.gameObject.components.Remove(c);

@@ -1,0 +1,78 @@
+// Test helpers. Fresh.Run runs a test body as a new start of the program: the game, its stand-ins, the host and
+// this assembly are loaded anew, so every static holds its first value. Game drives a run through the host's
+// commands, with PlayerPrefs and saves in a folder of its own and what the game prints captured.
+using System;
+using System.IO;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+using System.Runtime.Loader;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public static class Fresh
+{
+	static readonly string[] own = { "Game", "UnityEngine", "Stubs", "JSONParse", "example", "tests" };
+
+	class Context : AssemblyLoadContext
+	{
+		protected override Assembly Load(AssemblyName name)
+		{
+			return Array.IndexOf(own, name.Name) < 0 ? null : LoadFromAssemblyPath(Path.Combine(AppContext.BaseDirectory, name.Name + ".dll"));
+		}
+	}
+
+	public static void Run(Action body) { Invoke(body, new object[0]); }
+	public static void Run(string folder, Action<string> body) { Invoke(body, new object[] { folder }); }
+
+	static void Invoke(Delegate body, object[] args)
+	{
+		Type type = new Context().LoadFromAssemblyName(new AssemblyName("tests")).GetType(body.Method.DeclaringType.FullName);
+		MethodInfo method = type.GetMethod(body.Method.Name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+		FieldInfo single = type.GetField("<>9", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+		object target = method.IsStatic ? null : single != null ? single.GetValue(null) : Activator.CreateInstance(type);
+		try { method.Invoke(target, args); }
+		catch (TargetInvocationException e) { ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
+	}
+}
+
+public class Game : IDisposable
+{
+	public Host host;
+	public StringWriter printed = new StringWriter();
+	public readonly string folder;
+	readonly bool ownFolder;
+	readonly TextWriter console = Console.Out;
+
+	public static string NewFolder() { return Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N")); }
+
+	public Game(string folder = null)
+	{
+		ownFolder = folder == null;
+		this.folder = folder ?? NewFolder();
+		Environment.SetEnvironmentVariable("GAME_PREFS", Path.Combine(this.folder, "prefs.txt"));
+		Environment.SetEnvironmentVariable("GAME_SAVES", Path.Combine(this.folder, "saves"));
+		Console.SetOut(printed);
+		host = new Host();
+		host.Frame();
+	}
+
+	public string Run(params string[] commands)
+	{
+		string said = "";
+		foreach (string c in commands) said += host.Run(c) + "\n";
+		return said;
+	}
+
+	public string Screen() { return Run("screen"); }
+	public string Scene { get { return Application.loadedLevelName; } }
+
+	public void Dispose()
+	{
+		Console.SetOut(console);
+		PlayerPrefs.Save();
+		if (ownFolder && Directory.Exists(folder)) Directory.Delete(folder, true);
+		Assert.Empty(Engine.errors);
+	}
+}
