@@ -66,6 +66,13 @@ public class Game : IDisposable
 	}
 
 	public string Screen() { return Run("screen"); }
+
+	// Runs frames until the condition holds (at most the given number).
+	public void Until(System.Func<bool> condition, int frames)
+	{
+		for (int i = 0; i < frames && !condition(); i++) host.Frame();
+		Assert.True(condition());
+	}
 	public string Scene { get { return Application.loadedLevelName; } }
 
 	public void Dispose()
@@ -74,5 +81,28 @@ public class Game : IDisposable
 		PlayerPrefs.Save();
 		if (ownFolder && Directory.Exists(folder)) Directory.Delete(folder, true);
 		Assert.Empty(Engine.errors);
+	}
+}
+
+public static class Menus
+{
+	// On select_team: the flag that many places to the right, then next.
+	public static string[] Pick(int steps)
+	{
+		var c = new System.Collections.Generic.List<string> { "wait 40" };
+		for (int i = 0; i < steps; i++) { c.Add("key RightArrow"); c.Add("wait 6"); }
+		c.Add("click nextbutton");
+		c.Add("wait 20");
+		return c.ToArray();
+	}
+
+	// From the main menu to kick-off of a friendly: Uruguay against Brazil, hard, 3 minutes, 4-3-3.
+	public static void Friendly(Game game, string mode = "FRIENDLY")
+	{
+		game.Run("wait 40", "click " + mode);
+		game.Run(Pick(1));
+		game.Run(Pick(2));
+		game.Run("click boton_next_petit 1", "click boton_next_petit 1", "click boton_previous_petit 2", "click nextbutton", "wait 20");
+		game.Run("click 433", "click nextbutton", "wait 20", "click nextbutton", "wait 30", "tap 500 300", "wait 20");
 	}
 }

@@ -1,5 +1,5 @@
-// Stand-in for the Android side of the game: the activity behind UnityPlayer.currentActivity and the tracker
-// that mobileIntegration creates. Ads, notifications and tracking print what they were asked. Billing answers
+// Stand-in for the Android side of the game: the activity behind UnityPlayer.currentActivity (with the screen's
+// metrics) and the tracker that mobileIntegration creates. Ads, notifications and tracking print what they were asked. Billing answers
 // unpaid: a purchase is reported cancelled once, restore finds nothing, and no prices are offered.
 using System;
 
@@ -47,6 +47,34 @@ namespace com.unity3d.player
 		public bool purchased(string product) { return false; }
 		public bool ConsumePurchase(string product) { return false; }
 		public bool receivedQueryProducts() { return true; }
+		public WindowManager getWindowManager() { return new WindowManager(); }
+	}
+
+	// The phone's screen: the engine stand-in's size at 160 dots per inch.
+	public class WindowManager
+	{
+		public Display getDefaultDisplay() { return new Display(); }
+	}
+
+	public class Display
+	{
+		public void getMetrics(android.util.DisplayMetrics metrics)
+		{
+			metrics.widthPixels = UnityEngine.Screen.width;
+			metrics.heightPixels = UnityEngine.Screen.height;
+			metrics.density = metrics.scaledDensity = 1;
+			metrics.densityDpi = 160;
+			metrics.xdpi = metrics.ydpi = 160;
+		}
+	}
+}
+
+namespace android.util
+{
+	public class DisplayMetrics
+	{
+		public float density, scaledDensity, xdpi, ydpi;
+		public int densityDpi, widthPixels, heightPixels;
 	}
 }
 

@@ -1,5 +1,6 @@
 // Stand-in for the touch joystick: position is where a touch on the left half of the screen lies from the
-// stick's centre, up to 1 in each direction (x right, y up).
+// stick's centre, up to 1 in each direction (x right, y up). The centre and reach are those of the border the
+// game draws for a 160 dpi screen: centre 120, 120 from the bottom-left corner, reach 80.
 using UnityEngine;
 
 public class Joystick : MonoBehaviour
@@ -13,8 +14,7 @@ public class Joystick : MonoBehaviour
 		{
 			Vector2 p = Input.GetTouch(i).position;
 			if (p.x >= Screen.width / 2) continue;
-			float range = Screen.height * 0.15f;
-			Vector2 d = (p - new Vector2(Screen.width * 0.15f, Screen.height * 0.25f)) * (1f / range);
+			Vector2 d = (p - new Vector2(120, 120)) * (1f / 80);
 			position = d.magnitude > 1 ? d * (1f / d.magnitude) : d;
 		}
 	}
