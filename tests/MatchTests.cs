@@ -45,7 +45,7 @@ public class MatchTests
 			game.Run("swipe 800 200 800 200 20", "wait 130", "tap 800 200", "swipe 800 200 800 200 20", "wait 130", "tap 800 200");
 			Assert.Contains("label '2' (237,27", game.Screen());
 			Assert.Contains("label '0' (285,27", game.Screen());
-			GameObject banner = GameObject.Find("goal");
+			GameObject banner = GameObject.Find("Globals").GetComponent<Globals>().goal;
 			game.Until(() => GUI.draws.Any(d => d.text == "90"), 7200);
 			game.Run("wait 70");
 			Assert.True(banner.renderer.enabled);
