@@ -52,7 +52,11 @@ public class Host
 		switch (a[0])
 		{
 			case "screen": Frame(); said.AddRange(ScreenLines()); break;
-			case "click": Click(a[1], a.Length > 2 ? int.Parse(a[2]) : 1); break;
+			case "click":
+				int n;
+				bool numbered = a.Length > 2 && int.TryParse(a[a.Length - 1], out n);
+				Click(string.Join(" ", a, 1, a.Length - (numbered ? 2 : 1)), numbered ? int.Parse(a[a.Length - 1]) : 1);
+				break;
 			case "key":
 				KeyCode k = (KeyCode)Enum.Parse(typeof(KeyCode), a[1]);
 				Input.keys.Add(k);

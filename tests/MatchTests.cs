@@ -51,6 +51,7 @@ public class MatchTests
 			Assert.True(banner.renderer.enabled);
 			Assert.Equal("you_win", banner.renderer.material.mainTexture.name);
 			game.Run("wait 80");
+			Menus.Skip(game);
 			Assert.Equal("main_menu", game.Scene);
 			Assert.Equal(2, GlobalData.goals_1);
 		});
@@ -75,6 +76,7 @@ public class MatchTests
 			game.Run("key Escape", "wait 40");
 			Assert.True(GlobalData.pauseState);
 			game.Run("click boto_exit", "wait 20");
+			Menus.Skip(game);
 			Assert.Equal("main_menu", game.Scene);
 		});
 	}

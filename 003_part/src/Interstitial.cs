@@ -7,7 +7,7 @@ public class Interstitial : DefaultGUI {
 	public Rect r;
 	public GUIStyle gs;
 	[System.NonSerialized]private static bool justGoneToPay=false;
-	public int show_counter=0;
+	public static int show_counter=0;
 	public override void CustomStart(){
 		if(justGoneToPay)
 		{

@@ -303,6 +303,8 @@ public class MainMenu : DefaultGUI {
 		if(bot_eurocup.button())
 		{
 			fireButtonAnim("eurocup",bot_eurocup.rect);
+			GlobalData.controller_team1 = "touch";
+			GlobalData.controller_team2 = string.Empty;
 			jumpScene("create_competition");
 			GlobalData.state=GameState.CREATE_COMPETITION;
 		}
