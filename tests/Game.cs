@@ -99,7 +99,8 @@ public static class Menus
 	// Past the interstitial: its remove-ads screen, when it shows, is left with SKIP once that appears.
 	public static void Skip(Game game)
 	{
-		if (game.Scene == "interstitial") game.Run("wait 150", "click SKIP", "wait 20");
+		game.Run("wait 20");
+		if (game.Scene == "interstitial") game.Run("wait 130", "click SKIP", "wait 20");
 	}
 
 	// From the main menu to kick-off of a friendly: Uruguay against Brazil, hard, 3 minutes, 4-3-3.
