@@ -37,6 +37,39 @@ public static class Fresh
 	}
 }
 
+// The banner server stand-in, on the port that every run's HTTP proxy setting names; without it the game's
+// requests fail as on a phone without network.
+public class BannerServer : IDisposable
+{
+	static int port;
+	readonly System.Diagnostics.Process process;
+
+	[System.Runtime.CompilerServices.ModuleInitializer]
+	internal static void SetProxy()
+	{
+		string set = Environment.GetEnvironmentVariable("GAME_TEST_PROXY_PORT");
+		if (set == null)
+		{
+			System.Net.Sockets.TcpListener free = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+			free.Start();
+			set = ((System.Net.IPEndPoint)free.LocalEndpoint).Port.ToString();
+			free.Stop();
+			Environment.SetEnvironmentVariable("GAME_TEST_PROXY_PORT", set);
+			Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + set);
+		}
+		port = int.Parse(set);
+	}
+
+	public BannerServer()
+	{
+		string script = Path.Combine(AppContext.BaseDirectory, "..", "..", "..", "..", "stubs", "BannerServer", "banner_server.py");
+		process = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("python3", script + " " + port) { RedirectStandardOutput = true });
+		process.StandardOutput.ReadLine();
+	}
+
+	public void Dispose() { process.Kill(); process.WaitForExit(); }
+}
+
 public class Game : IDisposable
 {
 	public Host host;

@@ -146,6 +146,10 @@ public class MainMenu : DefaultGUI {
 			
 			bot_banner_cancel=new GUIObject("newGUI/boton_borrar",TextAnchor.MiddleRight,220,90,null);
 			buttons.Add(bot_banner_cancel);
+
+			mobileIntegration.GetCrossPromotion();
+			if(mobileIntegration.id_banner!=string.Empty)
+				StartCoroutine(downloadTexture());
 			
 			button_selected=buttons.Count-2;
 
