@@ -68,9 +68,9 @@ public class Host
 			case "swipe": Swipe(new Vector2(F(a[1]), F(a[2])), new Vector2(F(a[3]), F(a[4])), int.Parse(a[5])); break;
 			case "axis": Input.axes[a[1]] = F(a[2]); Frame(); break;
 			case "button": if (a[2] == "1") Input.buttons.Add(a[1]); else Input.buttons.Remove(a[1]); Frame(); break;
-			case "pads": Input.joysticks = Enumerable.Range(1, int.Parse(a[1])).Select(i => "pad " + i).ToArray(); Frame(); break;
+			case "pads": Device(a); Frame(); break;
 			case "tilt": Input.acceleration = new Vector3(F(a[1]), F(a[2]), a.Length > 3 ? F(a[3]) : -1); Frame(); break;
-			case "moga": Moga(a); Frame(); break;
+			case "moga": Device(a); Frame(); break;
 			case "wait": Frames(int.Parse(a[1])); break;
 			case "quit": PlayerPrefs.Save(); quit = true; break;
 			default: said.Add("? unknown command " + a[0]); break;
@@ -126,12 +126,18 @@ public class Host
 		Frame();
 	}
 
-	static void Moga(string[] a)
+	// Gamepads: N pads, or the MOGA pad, which the phone lists among its joysticks too when connected.
+	public static void Device(string[] a)
 	{
+		if (a[0] == "pads")
+		{
+			Input.joysticks = Enumerable.Range(1, int.Parse(a[1])).Select(i => "pad " + i).ToArray();
+			return;
+		}
 		switch (a[1])
 		{
-			case "connect": Controller.connected = true; break;
-			case "disconnect": Controller.connected = false; break;
+			case "connect": Controller.connected = true; Input.joysticks = Input.joysticks.Append("MOGA").ToArray(); break;
+			case "disconnect": Controller.connected = false; Input.joysticks = Input.joysticks.Where(j => j != "MOGA").ToArray(); break;
 			case "axis": Controller.axisValues[int.Parse(a[2])] = F(a[3]); break;
 			case "press": Controller.pressed.Add(int.Parse(a[2])); break;
 			case "release": Controller.pressed.Remove(int.Parse(a[2])); break;

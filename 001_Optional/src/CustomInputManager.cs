@@ -43,6 +43,7 @@ public class CustomInputManager : MonoBehaviour {
 		o = Controller.getInstance(jContext);
 		mController = new Controller(o);
 		mController.init();
+		existsMOGA();
 	}
 	
 	private void OnApplicationFocus(bool focus) {
