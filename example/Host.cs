@@ -25,7 +25,15 @@ public class Host
 		Engine.DrawGUI();
 		string level = Engine.EndFrame(Scenes.Build);
 		if (level != null) said.Add("scene " + level);
-		if (Engine.quitRequested && !quit) { quit = true; said.Add("quit"); }
+		if (Engine.quitRequested && !quit) Quit();
+	}
+
+	void Quit()
+	{
+		Engine.SendToAll("OnApplicationQuit");
+		PlayerPrefs.Save();
+		quit = true;
+		said.Add("quit");
 	}
 
 	public void Frames(int n) { for (int i = 0; i < n && !quit; i++) Frame(); }
@@ -72,7 +80,15 @@ public class Host
 			case "tilt": Input.acceleration = new Vector3(F(a[1]), F(a[2]), a.Length > 3 ? F(a[3]) : -1); Frame(); break;
 			case "moga": Device(a); Frame(); break;
 			case "wait": Frames(int.Parse(a[1])); break;
-			case "quit": PlayerPrefs.Save(); quit = true; break;
+			case "home":
+				Engine.SendToAll("OnApplicationFocus", false);
+				Engine.SendToAll("OnApplicationPause", true);
+				Frame();
+				Engine.SendToAll("OnApplicationPause", false);
+				Engine.SendToAll("OnApplicationFocus", true);
+				Frame();
+				break;
+			case "quit": Quit(); break;
 			default: said.Add("? unknown command " + a[0]); break;
 		}
 	}

@@ -73,7 +73,9 @@ public class MatchTests
 			Assert.Equal(paused.Split('\n').First(l => l.Contains("(398,27")), game.Screen().Split('\n').First(l => l.Contains("(398,27")));
 			game.Run("click boto_play", "wait 100");
 			Assert.False(GlobalData.pauseState);
-			game.Run("key Escape", "wait 40");
+			game.Run("home");
+			Assert.True(GlobalData.pauseState);
+			game.Run("wait 40", "click boto_play", "wait 100", "key Escape", "wait 40");
 			Assert.True(GlobalData.pauseState);
 			game.Run("click boto_exit", "wait 20");
 			Menus.Skip(game);

@@ -147,7 +147,7 @@ namespace UnityEngine
 				{
 					SphereCollider a = cs[i], b = cs[j];
 					if (!a.isTrigger && !b.isTrigger) continue;
-					float d = (a.transform.TransformPoint(a.center) - b.transform.TransformPoint(b.center)).magnitude;
+					float d = (a.transform.position - b.transform.position).magnitude;
 					if (d > a.radius + b.radius) continue;
 					string key = a.GetHashCode() + "/" + b.GetHashCode();
 					now.Add(key);

@@ -6,11 +6,11 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
 	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-	public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
+	public enum ScaleMode { StretchToFill, ScaleToFit = 2 }
 
 	public class RectOffset
 	{
-		public int left, right, top, bottom;
+		public int left, top;
 	}
 
 	public class GUIStyleState
@@ -37,7 +37,6 @@ namespace UnityEngine
 	{
 		public Font font;
 		public GUIStyle label = new GUIStyle { name = "label" };
-		public GUIStyle button = new GUIStyle { name = "button" };
 		Dictionary<string, GUIStyle> styles = new Dictionary<string, GUIStyle>();
 
 		public GUIStyle GetStyle(string name)
@@ -52,7 +51,6 @@ namespace UnityEngine
 		{
 			GUISkin skin = new GUISkin { name = name };
 			skin.styles["label"] = skin.label;
-			skin.styles["button"] = skin.button;
 			foreach (string line in text.Split('\n'))
 			{
 				string[] parts = line.Trim().Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);

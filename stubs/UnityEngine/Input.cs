@@ -6,17 +6,13 @@ namespace UnityEngine
 {
 	public enum KeyCode
 	{
-		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
+		Backspace = 8, Tab = 9, Return = 13, Escape = 27,
 		UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276, Menu = 319, JoystickButton3 = 333
 	}
-
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
 	public struct Touch
 	{
 		public Vector2 position;
-		public TouchPhase phase;
-		public int fingerId;
 	}
 
 	public static class Input
@@ -65,7 +61,7 @@ namespace UnityEngine
 		public static int touchCount { get { return !reset && currentPointer ? 1 : 0; } }
 		public static Touch GetTouch(int i)
 		{
-			return new Touch { position = pointer, phase = lastPointer ? TouchPhase.Moved : TouchPhase.Began };
+			return new Touch { position = pointer };
 		}
 
 		public static float GetAxis(string name)

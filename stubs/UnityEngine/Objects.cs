@@ -160,7 +160,6 @@ namespace UnityEngine
 		public GameObject gameObject;
 		internal bool awoken, started;
 		public Transform transform { get { return gameObject.transform; } }
-		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 		public Renderer renderer { get { return gameObject.renderer; } }
 		public Animation animation { get { return gameObject.animation; } }
 		public AudioSource audio { get { return gameObject.audio; } }
@@ -319,7 +318,6 @@ namespace UnityEngine
 		public void AddClip(AnimationClip clip, string newName) { states.Add(new AnimationState { name = newName, length = clip.length }); }
 		public AnimationState this[string name] { get { return states.Find(s => s.name == name); } }
 		public IEnumerator GetEnumerator() { return states.GetEnumerator(); }
-		public bool isPlaying { get { return playing.Count > 0; } }
 		public bool IsPlaying(string name) { return playing.Contains(name); }
 
 		public void Play() { if (states.Count > 0) Play(states[0].name); }
@@ -346,7 +344,6 @@ namespace UnityEngine
 	public class SphereCollider : Collider
 	{
 		public float radius = 0.5f;
-		public Vector3 center;
 	}
 
 	public sealed class Coroutine
