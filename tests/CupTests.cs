@@ -29,6 +29,15 @@ public class CupTests
 		Menus.Skip(game);
 	}
 
+	// A cup with Uruguay, which wins its three group matches 1-0; it stops on the knock-out board.
+	static void WinTheGroup(Game game)
+	{
+		Create(game, 1, false);
+		game.Run("click nextbutton", "wait 30");
+		for (int round = 0; round < 3; round++) { Play(game, 1); game.Run("click nextbutton", "wait 30"); }
+		game.Run("click nextbutton", "wait 30");
+	}
+
 	static Grupo Group(int i) { return GlobalData.currenteurocup.fases[0].grupos[i]; }
 
 	[Fact]
@@ -109,10 +118,7 @@ public class CupTests
 		Fresh.Run(() =>
 		{
 			using Game game = new Game();
-			Create(game, 1, false);
-			game.Run("click nextbutton", "wait 30");
-			for (int round = 0; round < 3; round++) { Play(game, 1); game.Run("click nextbutton", "wait 30"); }
-			game.Run("click nextbutton", "wait 30");
+			WinTheGroup(game);
 			Assert.Equal("finals_games", game.Scene);
 			Partido[] quarters = GlobalData.currenteurocup.fases[1].partidos.ToArray();
 			Assert.Equal(new[] { Group(0).equipos[0].id, Group(1).equipos[1].id }, new[] { quarters[0].equipo1, quarters[0].equipo2 });
@@ -138,10 +144,7 @@ public class CupTests
 		Fresh.Run(() =>
 		{
 			using Game game = new Game();
-			Create(game, 1, false);
-			game.Run("click nextbutton", "wait 30");
-			for (int round = 0; round < 3; round++) { Play(game, 1); game.Run("click nextbutton", "wait 30"); }
-			game.Run("click nextbutton", "wait 30");
+			WinTheGroup(game);
 			Play(game, 0, Enumerable.Repeat(new[] { "swipe 480 100 900 300 8", "swipe 480 100 300 300 8" }, 10).SelectMany(k => k).ToArray());
 			Assert.NotEqual(1, GlobalData.currenteurocup.fases[1].partidos[0].getGanador());
 			Assert.Equal(3, GlobalData.currenteurocup.fase);
