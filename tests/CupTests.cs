@@ -208,7 +208,9 @@ public class CupTests
 			cup.id = 2;
 			cup.equipo = 7;
 			cup.ShuffleTeams();
-			cup.fases[0].grupos[1].jornadas[2].partidos[1].playRandomMatch(2, 0);
+			Partido played = cup.fases[0].grupos[1].jornadas[2].partidos[1];
+			played.goles1 = 3;
+			played.jugado = 1;
 			cup.fases[2].partidos[1] = Match(3, 9, 1, 1, 2);
 			cup.save();
 			Eurocup back = XMLParser.loadSavedEurocup(Path.Combine(Application.persistentDataPath, "eurocup2.xml"));
