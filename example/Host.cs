@@ -72,7 +72,7 @@ public class Host
 				Input.keys.Remove(k);
 				Frame();
 				break;
-			case "tap": Press(new Vector2(F(a[1]), UnityEngine.Screen.height - F(a[2])), true); break;
+			case "tap": Press(new Vector2(F(a[1]), UnityEngine.Screen.height - F(a[2]))); break;
 			case "swipe": Swipe(new Vector2(F(a[1]), F(a[2])), new Vector2(F(a[3]), F(a[4])), int.Parse(a[5])); break;
 			case "axis": Input.axes[a[1]] = F(a[2]); Frame(); break;
 			case "button": if (a[2] == "1") Input.buttons.Add(a[1]); else Input.buttons.Remove(a[1]); Frame(); break;
@@ -114,17 +114,17 @@ public class Host
 			}
 		GUIDraw d = GUI.draws.Where(x => x.kind == "button" && x.enabled && (x.text == name || x.style == name || x.texture == name)).Skip(n - 1).FirstOrDefault();
 		if (d == null) throw new ArgumentException("no button " + name + " on the screen");
-		Press(new Vector2(d.rect.x + d.rect.width / 2, d.rect.y + d.rect.height / 2), true);
+		Press(new Vector2(d.rect.x + d.rect.width / 2, d.rect.y + d.rect.height / 2));
 	}
 
 	// A touch that goes down for one frame and comes up the next, where GUI buttons see it (GUI coordinates).
-	void Press(Vector2 gui, bool guiClick)
+	void Press(Vector2 gui)
 	{
 		Input.pointer = new Vector2(gui.x, UnityEngine.Screen.height - gui.y);
 		Input.pointerDown = true;
 		Frame();
 		Input.pointerDown = false;
-		if (guiClick) GUI.click = gui;
+		GUI.click = gui;
 		Frame();
 	}
 

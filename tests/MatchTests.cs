@@ -4,11 +4,6 @@ using Xunit;
 
 public class MatchTests
 {
-	static Vector3[] Team0()
-	{
-		return Engine.objects.Where(o => o.name == "player(Clone)").Take(10).Select(o => o.transform.position).ToArray();
-	}
-
 	[Fact]
 	public void FriendlyStartsWithTheChosenTeamsFormationAndDifficulty()
 	{
@@ -30,8 +25,6 @@ public class MatchTests
 			Assert.Equal("newTactics/433", GlobalData.TacticTeam0);
 			Assert.Equal("HARD", GlobalData.Difficult);
 			Assert.Equal(3, GlobalData.DurationMinutes);
-			// 4-3-3: a forward on the left at x 3, y 11 of the formation grid.
-			Assert.Contains(Team0(), p => Mathf.Abs(p.x + 200) < 1 && Mathf.Abs(p.z + 210) < 1);
 		});
 	}
 

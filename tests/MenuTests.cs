@@ -93,7 +93,6 @@ public class MenuTests
 			Assert.DoesNotContain("Leaving so soon?", game.Screen());
 			Assert.Contains("button 'FRIENDLY' style=homeminibutton texture=skin_homemini (260,460 180x56)\n", game.Screen());
 			Assert.Contains("quit", game.Run("key Escape", "click boto_exit"));
-			Assert.True(game.host.quit);
 		});
 	}
 

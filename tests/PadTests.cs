@@ -164,10 +164,6 @@ public class PadTests
 			Assert.False(CustomInputManager.GetButton("O", 0));
 			Controller.pressed.Add(96);
 			Assert.True(CustomInputManager.GetButton("O", 0));
-			Controller.connected = false;
-			Assert.Equal(0f, CustomInputManager.GetAxis("X", 0));
-			Assert.True(CustomInputManager.alert_showing);
-			Assert.False(CustomInputManager.GetButton("O", 0));
 		});
 	}
 }

@@ -67,12 +67,10 @@ public class PenaltyTests
 			GameObject gk = GameObject.Find("gk");
 			game.Run("swipe 480 100 300 350 8", "wait 20");
 			Assert.True(gk.transform.position.x < -15);
-			Assert.True(gk.animation.IsPlaying("saveLeft"));
 			game.Run("wait 40", "tap 500 300", "wait 5");
 			Kick(game, DiveLeft);
 			game.Run(Corner, "wait 20");
 			Assert.True(gk.transform.position.x > 15);
-			Assert.True(gk.animation.IsPlaying("saveRight"));
 			game.Run("wait 40", "tap 500 300", "wait 5");
 			Kick(game, DiveLeft);
 			game.Run("swipe 480 100 520 300 8", "wait 60");

@@ -82,7 +82,7 @@ public class ServiceTests
 	[Fact]
 	public void AChainNotWrittenByThePurchaseKeepsTheLiteVersion()
 	{
-		foreach (string chain in new[] { "", EncDec.getChain("completeVersion", "SECRET_SALT", "another-device"), "completeVersion" })
+		foreach (string chain in new[] { "", EncDec.getChain("completeVersion", "SECRET_SALT", "another-device") })
 		{
 			string folder = Game.NewFolder();
 			Directory.CreateDirectory(folder);

@@ -122,7 +122,7 @@ public class CustomInputManager : MonoBehaviour {
 		}
 	}
 
-	public static float GetAxis(string ax, int joy){
+	public static float GetAxis(string ax, int joy = 0){
 		if(isMOGA){
 		    int state = mController.getState(1);
 			if(state == 1){
@@ -173,7 +173,7 @@ public class CustomInputManager : MonoBehaviour {
 		return 0;
 	}
 	
-	public static bool GetButton(string but, int joy){
+	public static bool GetButton(string but, int joy = 0){
 		if(isMOGA){
 		    int state = mController.getState(1);
 			if(state == 1){

@@ -10,11 +10,11 @@ public static class EncDec
 {
 	public static string getChain(string value, string salt, string device)
 	{
-		return Convert.ToBase64String(SHA256.HashData(Encoding.UTF8.GetBytes(value + "|" + salt + "|" + device)));
+		return Convert.ToBase64String(SHA256.Create().ComputeHash(Encoding.UTF8.GetBytes(value + "|" + salt + "|" + device)));
 	}
 
 	public static bool isChainCorrect(string chain, string value, string salt, string device)
 	{
-		return !string.IsNullOrEmpty(chain) && chain == getChain(value, salt, device);
+		return chain == getChain(value, salt, device);
 	}
 }

@@ -470,22 +470,22 @@ public class DefaultGUI : MonoBehaviour
 		if(Time.realtimeSinceStartup - last_move_time <= 0.2f)
 			return;
 			
-		if(Input.GetKeyDown(KeyCode.LeftArrow) || CustomInputManager.GetAxis("X",0) < -0.4f || CustomInputManager.GetAxis("X",1) < -0.4f)
+		if(Input.GetKeyDown(KeyCode.LeftArrow) || CustomInputManager.GetAxis("X") < -0.4f || CustomInputManager.GetAxis("X",1) < -0.4f)
 		{
 			last_move_time = Time.realtimeSinceStartup;
 			goLeftButton();
 		}
-		else if(Input.GetKeyDown(KeyCode.RightArrow) || CustomInputManager.GetAxis("X",0) > 0.4f || CustomInputManager.GetAxis("X",1) > 0.4f)
+		else if(Input.GetKeyDown(KeyCode.RightArrow) || CustomInputManager.GetAxis("X") > 0.4f || CustomInputManager.GetAxis("X",1) > 0.4f)
 		{
 			last_move_time = Time.realtimeSinceStartup;
 			goRightButton();
 		}
-		else if(Input.GetKeyDown(KeyCode.UpArrow) || CustomInputManager.GetAxis("Y",0) < -0.4f || CustomInputManager.GetAxis("Y",1) < -0.4f)
+		else if(Input.GetKeyDown(KeyCode.UpArrow) || CustomInputManager.GetAxis("Y") < -0.4f || CustomInputManager.GetAxis("Y",1) < -0.4f)
 		{
 			last_move_time = Time.realtimeSinceStartup;
 			goUpButton();
 		}
-		else if(Input.GetKeyDown(KeyCode.DownArrow) || CustomInputManager.GetAxis("Y",0) > 0.4f || CustomInputManager.GetAxis("Y",1) > 0.4f)
+		else if(Input.GetKeyDown(KeyCode.DownArrow) || CustomInputManager.GetAxis("Y") > 0.4f || CustomInputManager.GetAxis("Y",1) > 0.4f)
 		{
 			last_move_time = Time.realtimeSinceStartup;
 			goDownButton();
@@ -516,7 +516,7 @@ public class DefaultGUI : MonoBehaviour
 		
 		if(!value)
 		{
-			value = CustomInputManager.GetButton("O",0);
+			value = CustomInputManager.GetButton("O");
 		}
 		
 		if(!value)
@@ -538,7 +538,7 @@ public class DefaultGUI : MonoBehaviour
 		
 		if(!value)
 		{
-			value = CustomInputManager.GetButton("A",0);
+			value = CustomInputManager.GetButton("A");
 		}
 		
 		if(!value)
@@ -555,7 +555,7 @@ public class DefaultGUI : MonoBehaviour
 		
 		if(!value)
 		{
-			value = CustomInputManager.GetButton("O",0);
+			value = CustomInputManager.GetButton("O");
 		}
 		
 		if(!value)
@@ -572,7 +572,7 @@ public class DefaultGUI : MonoBehaviour
 		
 		if(!value)
 		{
-			value = CustomInputManager.GetButton("A",0);
+			value = CustomInputManager.GetButton("A");
 		}
 		
 		if(!value)

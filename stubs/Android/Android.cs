@@ -24,7 +24,6 @@ namespace com.unity3d.player
 		public void createInterstitial(string key) { Print("createInterstitial"); }
 		public void showAd() { Print("showAd"); }
 		public void hideAd() { Print("hideAd"); }
-		public void disableAds() { Print("disableAds"); }
 		public bool showInterstitial() { Print("showInterstitial"); return false; }
 		public void createNotification(string ticker, string title, int time, string id) { Print("createNotification " + id + " in " + time + " ms: " + ticker); }
 
@@ -44,9 +43,6 @@ namespace com.unity3d.player
 		public string getSKU() { return sku; }
 		public void restorePurchasesIAB(string products) { Print("restorePurchasesIAB: nothing to restore"); }
 		public void unityMessageReadIAB() { }
-		public bool purchased(string product) { return false; }
-		public bool ConsumePurchase(string product) { return false; }
-		public bool receivedQueryProducts() { return true; }
 		public WindowManager getWindowManager() { return new WindowManager(); }
 	}
 

@@ -9,8 +9,8 @@ enum { STOPPED = 0, RUNNING = 1, SHOOTING = 3 };
 #define FULL_MS 5400000.0
 #define STEP (150.0f / 40.0f) /* units per update */
 
-static float form[2][10][2], pos[2][10][2], ball[3], in[2][2], accel[2], hands[6];
-static int push[2], force[2], st[25], hit[2];
+static float form[2][10][2], pos[2][10][2], ball[3], in[2][2], accel[2];
+static int push[2], force[2], st[25];
 static int two, goals[2], frames, halfDone, endDone, goalPending;
 static double stepMs = 750.0;
 
@@ -105,9 +105,7 @@ int getState(float *pd, int *states) {
     return state;
 }
 
-int getOnlineState(float *pd, int *states) { return getState(pd, states); }
 int getMatchTime(void) { return (int)now(); }
-int getOnlineStatus(void) { return 0; }
 void closeLibrary(int online) { (void)online; reset(); }
 int getLocalGoals(void) { return goals[0]; }
 int getVisitorGoals(void) { return goals[1]; }
@@ -116,7 +114,5 @@ int collisionType(void) { return -1; }
 void release(int timeWait) { (void)timeWait; }
 
 int setKeepersHandPosition(float x0, float y0, float z0, float x1, float y1, float z1, int c0, int c1) {
-    hands[0] = x0; hands[1] = y0; hands[2] = z0; hands[3] = x1; hands[4] = y1; hands[5] = z1;
-    hit[0] = c0; hit[1] = c1;
     return 0;
 }

@@ -47,16 +47,13 @@ namespace UnityEngine
 	{
 		static Dictionary<string, Object> cache = new Dictionary<string, Object>();
 
-		// GAME_RESOURCES, or the Assets/Resources folder above the program or the working directory.
+		// The Assets/Resources folder above the program.
 		public static string Root
 		{
 			get
 			{
-				string set = Environment.GetEnvironmentVariable("GAME_RESOURCES");
-				if (!string.IsNullOrEmpty(set)) return set;
-				foreach (string start in new[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory() })
-					for (DirectoryInfo d = new DirectoryInfo(start); d != null; d = d.Parent)
-						if (Directory.Exists(Path.Combine(d.FullName, "Assets", "Resources"))) return Path.Combine(d.FullName, "Assets", "Resources");
+				for (DirectoryInfo d = new DirectoryInfo(AppContext.BaseDirectory); d != null; d = d.Parent)
+					if (Directory.Exists(Path.Combine(d.FullName, "Assets", "Resources"))) return Path.Combine(d.FullName, "Assets", "Resources");
 				throw new DirectoryNotFoundException("Assets/Resources");
 			}
 		}

@@ -234,7 +234,7 @@ namespace UnityEngine
 		}
 
 		public static void LoadLevel(string name) { Engine.pendingLevel = name; }
-		public static void Quit() { PlayerPrefs.Save(); Engine.quitRequested = true; }
+		public static void Quit() { Engine.quitRequested = true; }
 		public static void OpenURL(string url) { Console.WriteLine("[open url] " + url); }
 	}
 
@@ -252,13 +252,13 @@ namespace UnityEngine
 
 	public static class SystemInfo
 	{
-		// This machine's identity: GAME_DEVICE_ID, or one derived from the machine's name.
+		// This machine's identity, derived from the machine's name.
 		public static string deviceUniqueIdentifier
 		{
 			get
 			{
 				byte[] hash = System.Security.Cryptography.SHA256.HashData(System.Text.Encoding.UTF8.GetBytes(Environment.MachineName));
-				return Engine.Setting("GAME_DEVICE_ID", Convert.ToHexString(hash, 0, 8));
+				return Convert.ToHexString(hash, 0, 8);
 			}
 		}
 	}

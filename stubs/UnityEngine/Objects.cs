@@ -18,7 +18,6 @@ namespace UnityEngine
 			return ReferenceEquals(a, b);
 		}
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
-		public static implicit operator bool(Object o) { return o != null; }
 		public override bool Equals(object o) { return ReferenceEquals(this, o); }
 		public override int GetHashCode() { return base.GetHashCode(); }
 
@@ -163,8 +162,6 @@ namespace UnityEngine
 		public Renderer renderer { get { return gameObject.renderer; } }
 		public Animation animation { get { return gameObject.animation; } }
 		public AudioSource audio { get { return gameObject.audio; } }
-		public Camera camera { get { return gameObject.camera; } }
-		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
 		public T GetComponent<T>() where T : class { return gameObject.GetComponent<T>(); }
 
 		internal virtual Component CloneFor(GameObject go)
@@ -290,8 +287,8 @@ namespace UnityEngine
 		public static bool pause;
 	}
 
-	public enum WrapMode { Default = 0, Once = 1, Loop = 2 }
-	public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
+	public enum WrapMode { Once = 1, Loop = 2 }
+	public enum QueueMode { PlayNow = 2 }
 
 	public class AnimationClip : Object
 	{
@@ -308,28 +305,25 @@ namespace UnityEngine
 		public float length;
 	}
 
-	// Keeps which clips play; a clip played by name replaces the others, a queued one joins them.
+	// Keeps the clips and their states; playing a clip changes nothing here.
 	public class Animation : Behaviour, IEnumerable
 	{
 		public WrapMode wrapMode;
 		List<AnimationState> states = new List<AnimationState>();
-		List<string> playing = new List<string>();
 
 		public void AddClip(AnimationClip clip, string newName) { states.Add(new AnimationState { name = newName, length = clip.length }); }
 		public AnimationState this[string name] { get { return states.Find(s => s.name == name); } }
 		public IEnumerator GetEnumerator() { return states.GetEnumerator(); }
-		public bool IsPlaying(string name) { return playing.Contains(name); }
 
-		public void Play() { if (states.Count > 0) Play(states[0].name); }
-		public void Play(string name) { playing.Clear(); playing.Add(name); }
-		public void Stop() { playing.Clear(); }
-		public void CrossFade(string name) { Play(name); }
-		public void CrossFadeQueued(string name, float fadeLength, QueueMode mode) { if (!playing.Contains(name)) playing.Add(name); }
+		public void Play() {}
+		public void Play(string name) {}
+		public void Stop() {}
+		public void CrossFade(string name) {}
+		public void CrossFadeQueued(string name, float fadeLength, QueueMode mode) {}
 
 		internal override Component CloneFor(GameObject go)
 		{
 			Animation a = (Animation)base.CloneFor(go);
-			a.playing = new List<string>();
 			a.states = states.ConvertAll(s => new AnimationState { name = s.name, length = s.length });
 			return a;
 		}

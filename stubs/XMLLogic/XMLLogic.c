@@ -69,35 +69,6 @@ int goToNextChild(void)
     return 1;
 }
 
-int goToChild(const unsigned char *name, int length)
-{
-    if (length < 0) return 0;
-    for (xmlNodePtr n = xmlFirstElementChild(node); n; n = xmlNextElementSibling(n))
-        if (xmlStrlen(n->name) == length && memcmp(n->name, name, length) == 0) {
-            child = n;
-            return 1;
-        }
-    return 0;
-}
-
-int goDeep(void)
-{
-    xmlNodePtr n = xmlFirstElementChild(child);
-    if (!n) return 0;
-    node = child;
-    child = n;
-    return 1;
-}
-
-int goToParent(void)
-{
-    xmlNodePtr p = parentElem(node);
-    if (!p) return 0;
-    child = node;
-    node = p;
-    return 1;
-}
-
 int desciende(void)
 {
     xmlNodePtr n = xmlFirstElementChild(cur);
@@ -120,11 +91,6 @@ int asciende(void)
     if (!p) return 0;
     cur = p;
     return 1;
-}
-
-int getNombre(unsigned char *result)
-{
-    return cur ? put(cur->name, result) : 0;
 }
 
 int getValor(const unsigned char *name, int length, unsigned char *result)

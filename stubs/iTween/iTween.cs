@@ -32,11 +32,11 @@ public class iTween : MonoBehaviour
 	void Update()
 	{
 		elapsed += Time.deltaTime;
-		float delay = Number("delay", 0), time = Number("time", 1);
+		float delay = Number("delay", 0), time = Convert.ToSingle(args["time"]);
 		if (elapsed < delay) return;
 		if (!begun) { begun = true; Send("onstart", null); }
-		float t = time <= 0 ? 1 : Math.Min(1, (elapsed - delay) / time);
-		Send("onupdate", Value(Ease(args.Contains("easetype") ? (string)args["easetype"] : "easeOutExpo", t)));
+		float t = Math.Min(1, (elapsed - delay) / time);
+		Send("onupdate", Value(Ease((string)args["easetype"], t)));
 		if (t < 1) return;
 		Destroy(this);
 		Send("oncomplete", null);
@@ -62,7 +62,6 @@ public class iTween : MonoBehaviour
 			case "easeOutCubic": return 1 - (float)Math.Pow(1 - t, 3);
 			case "easeInQuint": return (float)Math.Pow(t, 5);
 			case "easeOutElastic": return t >= 1 ? 1 : (float)(Math.Pow(2, -10 * t) * Math.Sin((t - 0.075) * (2 * Math.PI) / 0.3) + 1);
-			case "easeOutExpo": return t >= 1 ? 1 : 1 - (float)Math.Pow(2, -10 * t);
 			default: return t;
 		}
 	}
