@@ -48,6 +48,9 @@ public class ServiceTests
 			Assert.Equal(InAppPayments.STATE_PENDING, InAppPayments.responseCode);
 			Assert.True(GlobalData.isLite);
 			Assert.Equal("", PlayerPrefs.GetString("VersionComplete"));
+			game.Run("wait 120", "click SKIP", "wait 20");
+			Menus.Friendly(game);
+			Assert.EndsWith("StadiumLevel", game.Scene);
 		});
 	}
 

@@ -13,6 +13,7 @@ public class Interstitial : DefaultGUI {
 		{
 			jumpScene(GlobalData.nextScene);
 			justGoneToPay=false;
+			show_counter++;
 			return;
 		}
 		
