@@ -97,7 +97,9 @@ public class Host
 
 	public List<string> ScreenLines()
 	{
-		List<string> lines = GUI.draws.Where(d => d.kind != "texture").Select(d => d.ToString()).ToList();
+		List<string> lines = GUI.draws.Select(d => d.ToString()).ToList();
+		lines.AddRange(Engine.objects.Where(o => o.activeInHierarchy && o.renderer != null && o.renderer.enabled && o.renderer.material.mainTexture != null)
+			.Select(o => "object '" + o.name + "' texture=" + o.renderer.material.mainTexture.name).Distinct());
 		lines.AddRange(Scenes.panelButtons.Where(b => b.button.activeInHierarchy).Select(b => "panel button '" + b.button.name + "'"));
 		return lines;
 	}

@@ -179,11 +179,11 @@ public static class Scenes
 		}
 	}
 
-	// The banner that shows a goal and the end of a match.
+	// The banner that shows a goal (its material's texture, blank here) and the end of a match.
 	static GameObject Banner()
 	{
 		GameObject goal = Make("goal");
-		Shown(goal, false);
+		Shown(goal, false).material.mainTexture = new Texture2D { name = "goal" };
 		Clips(goal, "goal");
 		return goal;
 	}
@@ -226,7 +226,7 @@ public static class Scenes
 	static void Podium()
 	{
 		Champions champions = Make("Champions").AddComponent<Champions>();
-		champions.medal = new Material { name = "medal" };
+		champions.medal = Shown(Make("medal")).material;
 		champions.oro = Tex("newGUI/oro");
 		champions.plata = Tex("newGUI/plata");
 		champions.bronce = Tex("newGUI/bronce");

@@ -132,9 +132,10 @@ public class CupTests
 			Play(game, 1);
 			Play(game, 1);
 			Assert.Equal(5, GlobalData.currenteurocup.fase);
+			Assert.Contains("texture '' texture=oro", game.Screen());
 			game.Run("click nextbutton", "wait 30");
 			Assert.Equal("youwinLevel", game.Scene);
-			Assert.Equal("oro", GameObject.Find("Champions").GetComponent<Champions>().medal.mainTexture.name);
+			Assert.Contains("object 'medal' texture=oro", game.Screen());
 		});
 	}
 
