@@ -315,11 +315,11 @@ namespace UnityEngine
 		public AnimationState this[string name] { get { return states.Find(s => s.name == name); } }
 		public IEnumerator GetEnumerator() { return states.GetEnumerator(); }
 
-		public void Play() {}
-		public void Play(string name) {}
-		public void Stop() {}
-		public void CrossFade(string name) {}
-		public void CrossFadeQueued(string name, float fadeLength, QueueMode mode) {}
+		public void Play() { }
+		public void Play(string name) { }
+		public void Stop() { }
+		public void CrossFade(string name) { }
+		public void CrossFadeQueued(string name, float fadeLength, QueueMode mode) { }
 
 		internal override Component CloneFor(GameObject go)
 		{
