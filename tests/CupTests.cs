@@ -54,6 +54,7 @@ public class CupTests
 			game.Run("click nextbutton", "wait 30");
 			Assert.True(File.Exists(Path.Combine(game.folder, "saves", "eurocup0.xml")));
 			Assert.Contains("'Round 1'", game.Screen());
+			Assert.Equal(new[] { 0, 1, 2, 3 }, Group(0).equipos.Select(e => e.id));
 			Play(game, 1);
 			Assert.Equal("group_games", game.Scene);
 			Partido ours = Group(0).jornadas[0].partidos[0];

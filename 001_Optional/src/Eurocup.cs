@@ -47,7 +47,7 @@ public class Eurocup
 	}
 
 	public static string[] listCompetitions(){
-		string[] ficheros = Directory.GetFiles (Application.persistentDataPath);
+		string[] ficheros = Directory.GetFiles (Application.persistentDataPath, "eurocup*.xml");
 		
 		
 		return ficheros;

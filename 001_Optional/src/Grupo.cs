@@ -82,7 +82,7 @@ public class Grupo{
 		//5- Goles a favor
 		if(x.goles_favor > y.goles_favor)return -1;
 		if(x.goles_favor < y.goles_favor)return 1;		
-		return -1;
+		return 0;
 	}
 
 	public void SortTeams(){

@@ -17,11 +17,11 @@ public class HTTPRequest {
 			HttpWebRequest req = (HttpWebRequest)WebRequest.Create(url);
 			req.Timeout = 20000;
 			if (cookie != null) req.Headers.Add("Cookie: "+cookie);
-			HttpWebResponse resp = (HttpWebResponse)req.GetResponse();
+			using HttpWebResponse resp = (HttpWebResponse)req.GetResponse();
 			if (cookie == null){
 				cookie = resp.GetResponseHeader("Set-Cookie");
 			}
-	        StreamReader loResponseStream = new StreamReader(resp.GetResponseStream());    
+	        using StreamReader loResponseStream = new StreamReader(resp.GetResponseStream());    
 	        string response = loResponseStream.ReadToEnd();
 	        loResponseStream.Close();
 	        resp.Close();

@@ -8,15 +8,20 @@ using System.Runtime.InteropServices;
 
 public class XMLParser : MonoBehaviour
 {
-    [DllImport("XMLLogic")]
+#if UNITY_IOS
+    private const string library = "__Internal";
+#else
+    private const string library = "XMLLogic";
+#endif
+    [DllImport(library)]
     private static extern bool asciende();
-    [DllImport("XMLLogic")]
+    [DllImport(library)]
     private static extern int getValor(byte[] atributeName, int atributeLength, byte[] result);
-    [DllImport("XMLLogic")]
+    [DllImport(library)]
     private static extern int getNombre(byte[] result);
-    [DllImport("XMLLogic")]
+    [DllImport(library)]
     private static extern bool desciende();
-    [DllImport("XMLLogic")]
+    [DllImport(library)]
     private static extern bool avanza();
 
 #if UNITY_IOS
