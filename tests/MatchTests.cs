@@ -22,6 +22,8 @@ public class MatchTests
 			string screen = game.Screen();
 			Assert.Contains("label 'Uru'", screen);
 			Assert.Contains("label 'Bra'", screen);
+			float[] crowd = GameObject.Find("crowd").animation.Cast<AnimationState>().Select(s => s.time).ToArray();
+			Assert.NotEqual(crowd[0], crowd[1]);
 			Assert.Equal("newTactics/433", GlobalData.TacticTeam0);
 			Assert.Equal("HARD", GlobalData.Difficult);
 			Assert.Equal(3, GlobalData.DurationMinutes);

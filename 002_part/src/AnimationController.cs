@@ -85,9 +85,8 @@ public class AnimationController : MonoBehaviour {
 		
 		
 		animation.Play("idle");
-		// Seeding RUNNING while idle plays means a first setState(RUNNING) is treated as a repeat
-		// and ignored.
-		actualAnimation = RUNNING;
+		// No id is stored yet, so the first request of any setter takes effect.
+		actualAnimation = -1;
 		previousAnimation = RUNNING;
 		
 		pos = transform.position;
@@ -140,15 +139,15 @@ public class AnimationController : MonoBehaviour {
 		switch (id) {
 
 		case KEEPER_STOPPED:
-			// The stored id is compared with the values 5 and 6 (CELEBRATION and ONFLOOR); when it
-			// matches, Stop is skipped and the new clip fades from the current pose.
-			if (!(actualAnimation == CELEBRATION || actualAnimation == ONFLOOR)) {
+			// After a celebration or a fall, Stop is skipped and the new clip fades from the current
+			// pose.
+			if (!(actualAnimation == KEEPER_CELEBRATION || actualAnimation == KEEPER_ONFLOOR)) {
 				animation.Stop();
 			}
 			animation.CrossFade("gkIdle");
 			break;
 		case KEEPER_STOPPED_WITH_BALL:
-			if (!(actualAnimation == CELEBRATION || actualAnimation == ONFLOOR)) {
+			if (!(actualAnimation == KEEPER_CELEBRATION || actualAnimation == KEEPER_ONFLOOR)) {
 				animation.Stop();
 			}
 			animation.CrossFade("gkIdleBall");
@@ -171,13 +170,13 @@ public class AnimationController : MonoBehaviour {
 			break;
 			
 		case KEEPER_RUNNING:
-			if (!(actualAnimation == CELEBRATION || actualAnimation == ONFLOOR)) {
+			if (!(actualAnimation == KEEPER_CELEBRATION || actualAnimation == KEEPER_ONFLOOR)) {
 				animation.Stop();
 			}
 			animation.CrossFade("run");
 			break;
 		case KEEPER_RUNNING_WITH_BALL:
-			if (!(actualAnimation == CELEBRATION || actualAnimation == ONFLOOR)){
+			if (!(actualAnimation == KEEPER_CELEBRATION || actualAnimation == KEEPER_ONFLOOR)){
 				animation.Stop();
 			}
 			animation.CrossFade("gkRunBall");

@@ -102,6 +102,7 @@ public class GateKeeperAI : MonoBehaviour {
 				}else {
 					this.speed = speedStopped;
 					setAction (GlobalData.typesAnimKeeper.keeperIdle);
+					setDestination(ball.transform.position.x, ball.transform.position.z);
 				}
 				
 				auxiliar = this.transform.position;

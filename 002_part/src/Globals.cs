@@ -1044,7 +1044,7 @@ public class Globals : MonoBehaviour {
 		
 	private void rotateBall() {
 		diffV3 = ball.transform.position - auxV3;
-		float ballMove = diffV3.sqrMagnitude;
+		float ballMove = diffV3.magnitude;
 		
 		if ( Time.deltaTime <= 0 ) return;
 		GlobalData.ballVelocity = ballMove / Time.deltaTime;

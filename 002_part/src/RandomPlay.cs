@@ -9,7 +9,7 @@ public class RandomPlay : MonoBehaviour {
 	void Start () {
 		foreach (AnimationState state in animation)
 		{
-			state.time = (int)(Random.value * 100) % state.length;
+			state.time = (Random.value * 100) % state.length;
 		}
 		animation.Play();
 	}

@@ -202,6 +202,8 @@ public class ballPhysics : MonoBehaviour {
 
 	Vector3 getFrictionForce(){
 		float F = 2.107f;
+		// Near rest the friction takes off no more than the speed left, so the ball stops.
+		if (velocity.magnitude * weight < F * Time.deltaTime) F = velocity.magnitude * weight / Time.deltaTime;
 		Vector3 friction = (-velocity.normalized);
 		friction.y = 0f;
 		return friction * F;
@@ -277,7 +279,7 @@ public class ballPhysics : MonoBehaviour {
 		distance.x= -76 - ball.transform.position.x;
 		distance.y= 690 - ball.transform.position.z;
 		
-		if (ball.transform.position.y < 60 && distance.sqrMagnitude < 36) {
+		if (!barTouch [1] && ball.transform.position.y < 60 && distance.sqrMagnitude < 36) {
 			ang = angle (distance.y, distance.x, velo.y, velo.x);
 			ang += PI;
 			velocity.x = -Mathf.Cos (ang) * ratio;
@@ -294,7 +296,7 @@ public class ballPhysics : MonoBehaviour {
 		velo.y = velocity.z;
 		ratio = velo.magnitude;
 		
-		if (Mathf.Abs(ball.transform.position.x) < 76 && distance.sqrMagnitude < 36) {
+		if (!barTouch [2] && Mathf.Abs(ball.transform.position.x) < 76 && distance.sqrMagnitude < 36) {
 			ang = angle (distance.y, distance.x, velo.y, velo.x);
 			ang += PI;
 			velocity.y = -Mathf.Cos (ang) * ratio;

@@ -124,6 +124,7 @@ public class Control : MonoBehaviour {
 					// 10% of the width; the Y axis moves it between 30% and 90% of the height.
 					initPoint = new Vector3(Screen.width * 0.5f, Screen.height * 0.2f,0.0f);
 					endPoint = new Vector3(Screen.width * 0.5f + Screen.width*0.1f*CustomInputManager.GetAxis("X",0), Screen.height * 0.6f - Screen.height*0.3f*CustomInputManager.GetAxis("Y",0),0.0f);
+					endTime = Time.realtimeSinceStartup;
 				} else {
 					endPoint = Input.mousePosition;
 					endTime = Time.realtimeSinceStartup;
