@@ -123,6 +123,15 @@ public class ServiceTests
 				Assert.Equal("", mobileIntegration.id_banner);
 				Assert.DoesNotContain("disabled", game.Screen());
 			});
+			// A pad leaves the menu with the banner up; back on the menu, the banner is offered again.
+			Fresh.Run(() =>
+			{
+				Host.Device(new[] { "pads", "1" });
+				using Game game = new Game();
+				game.Run("wait 40", "button Joy0O 1", "button Joy0O 0", "wait 30", "button Joy0A 1", "button Joy0A 0", "wait 30");
+				Assert.Equal("main_menu", game.Scene);
+				Assert.Contains("'Tennis Tour\\n\\nServe and volley on every surface of the world.' style=upperleftlabelblack (480,210", game.Screen());
+			});
 		}
 		Directory.Delete(folder, true);
 	}

@@ -968,15 +968,15 @@ public class DefaultGUI : MonoBehaviour
 		public virtual void moveTo(float x, float y) {
 			rect.xMin = x - tx.width/2*xp;   
 			rect.xMax = rect.xMin + tx.width*xp;   
-			rect.yMin = y - tx.width/2*yp;   
-			rect.yMax = rect.yMin + tx.width*yp;   
+			rect.yMin = y - tx.height/2*yp;   
+			rect.yMax = rect.yMin + tx.height*yp;   
 		}
 	
 		public virtual void moveToTop(float x, float y) {
 			rect.xMin = x;   
 			rect.xMax = rect.xMin + tx.width*xp;   
 			rect.yMin = y;   
-			rect.yMax = rect.yMin + tx.width*yp;   
+			rect.yMax = rect.yMin + tx.height*yp;   
 		}
 	
 		public virtual void animAlpha(float size) {

@@ -105,8 +105,8 @@ public class FinalsGames : DefaultGUI
 		}
 		r2.xMin = r.xMin + 60* xp;
 		r2.xMax = r.xMax;
-		r2.yMin = r2.yMin + 40*xp;
-		r2.yMax = r2.yMax + 40*xp;
+		r2.yMin = r2.yMin + 40*yp;
+		r2.yMax = r2.yMax + 40*yp;
 		guiteamsgames[p.equipo2].moveToTop(r.xMin - (shrink-10)* xp, r2.yMin - shrink* yp);
 		guiteamsgames[p.equipo2].drawShrink(45);
 		GUI.Label(r2, teams[p.equipo2].name, (GlobalData.currenteurocup.equipo!=p.equipo2 ? "leftlabelblack" : "leftlabelwhite"));

@@ -121,6 +121,14 @@ public class MainMenu : DefaultGUI {
 		
 		menuscount++;
 		
+		bot_banner_ok=new GUIObject("newGUI/boton_cargar",TextAnchor.MiddleRight,120,90,null);
+		buttons.Add(bot_banner_ok);
+		
+		bot_banner_cancel=new GUIObject("newGUI/boton_borrar",TextAnchor.MiddleRight,220,90,null);
+		buttons.Add(bot_banner_cancel);
+		
+		rectTextBanner=new Rect(Screen.width/2,banda.rect.yMin+20*yp,Screen.width*0.45f,60*yp);
+		
 		if(fistTime)
 		{
 			int num_exec=PlayerPrefs.GetInt("NumExecutions",0);
@@ -141,21 +149,11 @@ public class MainMenu : DefaultGUI {
 			PlayerPrefs.Save();
 			
 			
-			bot_banner_ok=new GUIObject("newGUI/boton_cargar",TextAnchor.MiddleRight,120,90,null);
-			buttons.Add(bot_banner_ok);
-			
-			bot_banner_cancel=new GUIObject("newGUI/boton_borrar",TextAnchor.MiddleRight,220,90,null);
-			buttons.Add(bot_banner_cancel);
-
 			mobileIntegration.GetCrossPromotion();
-			if(mobileIntegration.id_banner!=string.Empty)
-				StartCoroutine(downloadTexture());
 			
 			button_selected=buttons.Count-2;
 
 
-			rectTextBanner=new Rect(Screen.width/2,banda.rect.yMin+20*yp,Screen.width*0.45f,60*yp);
-			
 
 			AdColony.Configure("1.6","YOUR_ADCOLONY_APP_ID",
 				                   
@@ -176,6 +174,8 @@ public class MainMenu : DefaultGUI {
 			else
 				ChartboostSDK.Chartboost.showInterstitial( ChartboostSDK.CBLocation.Default );
 		}
+		if(mobileIntegration.id_banner!=string.Empty)
+			StartCoroutine(downloadTexture());
 		
 		button_selected=1;
 		

@@ -33,7 +33,7 @@ public class SelectController : DefaultGUI
 
     public DefaultGUI.GUIObject button_pad2;
 
-    private int last_change;
+    private float last_change;
 
     private float changetimeout;
 
@@ -218,13 +218,13 @@ public class SelectController : DefaultGUI
                 {
                     GlobalData.controller_team2 = string.Empty;
                     this.button_pad1.rect.x = (float)Screen.width * 0.5f - this.button_pad1.rect.width * 0.5f;
-                    this.last_change = (int)Time.realtimeSinceStartup;
+                    this.last_change = Time.realtimeSinceStartup;
                 }
                 else if (GlobalData.controller_team1.Equals(string.Empty))
                 {
                     GlobalData.controller_team1 = "pad1";
                     this.button_pad1.rect.x = this.box.rect.x + this.box.rect.width * 0.5f - this.button_pad1.rect.width * 0.5f;
-                    this.last_change = (int)Time.realtimeSinceStartup;
+                    this.last_change = Time.realtimeSinceStartup;
                 }
             }
             else if (CustomInputManager.GetAxis("X", 0) > 0.4f)
@@ -233,13 +233,13 @@ public class SelectController : DefaultGUI
                 {
                     GlobalData.controller_team1 = string.Empty;
                     this.button_pad1.rect.x = (float)Screen.width * 0.5f - this.button_pad1.rect.width * 0.5f;
-                    this.last_change = (int)Time.realtimeSinceStartup;
+                    this.last_change = Time.realtimeSinceStartup;
                 }
                 else if (GlobalData.controller_team2.Equals(string.Empty) && GlobalData.state == GameState.SELECT_CONTROL_TEAM2)
                 {
                     GlobalData.controller_team2 = "pad1";
                     this.button_pad1.rect.x = this.box2.rect.x + this.box2.rect.width * 0.5f - this.button_pad1.rect.width * 0.5f;
-                    this.last_change = (int)Time.realtimeSinceStartup;
+                    this.last_change = Time.realtimeSinceStartup;
                 }
             }
             if (CustomInputManager.GetAxis("X", 1) < -0.4f)
@@ -248,13 +248,13 @@ public class SelectController : DefaultGUI
                 {
                     GlobalData.controller_team2 = string.Empty;
                     this.button_pad2.rect.x = (float)Screen.width * 0.5f - this.button_pad2.rect.width * 0.5f;
-                    this.last_change = (int)Time.realtimeSinceStartup;
+                    this.last_change = Time.realtimeSinceStartup;
                 }
                 else if (GlobalData.controller_team1.Equals(string.Empty))
                 {
                     GlobalData.controller_team1 = "pad2";
                     this.button_pad2.rect.x = this.box.rect.x + this.box.rect.width * 0.5f - this.button_pad2.rect.width * 0.5f;
-                    this.last_change = (int)Time.realtimeSinceStartup;
+                    this.last_change = Time.realtimeSinceStartup;
                 }
             }
             else if (CustomInputManager.GetAxis("X", 1) > 0.4f)
@@ -263,13 +263,13 @@ public class SelectController : DefaultGUI
                 {
                     GlobalData.controller_team1 = string.Empty;
                     this.button_pad2.rect.x = (float)Screen.width * 0.5f - this.button_pad2.rect.width * 0.5f;
-                    this.last_change = (int)Time.realtimeSinceStartup;
+                    this.last_change = Time.realtimeSinceStartup;
                 }
                 else if (GlobalData.controller_team2.Equals(string.Empty) && GlobalData.state == GameState.SELECT_CONTROL_TEAM2)
                 {
                     GlobalData.controller_team2 = "pad2";
                     this.button_pad2.rect.x = this.box2.rect.x + this.box2.rect.width * 0.5f - this.button_pad2.rect.width * 0.5f;
-                    this.last_change = (int)Time.realtimeSinceStartup;
+                    this.last_change = Time.realtimeSinceStartup;
                 }
             }
         }
