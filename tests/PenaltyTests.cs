@@ -113,6 +113,26 @@ public class PenaltyTests
 	}
 
 	[Fact]
+	public void AKickPausedOrLeftInFlightIsNotLostNorCarriedOver()
+	{
+		Fresh.Run(() =>
+		{
+			using Game game = Shootout();
+			// The lower part of the pause button pauses and takes no kick.
+			game.Run("tap 864 410", "wait 45", "click boto_play", "wait 250");
+			Assert.Equal(0, GlobalData.team0PenaltyResult[0]);
+			// The keeper waits out the pause with the ball, so the shot still scores.
+			game.Run(Corner, "wait 4", "key Escape", "wait 150", "click boto_play", "wait 100", "tap 500 300", "wait 5");
+			Assert.Equal(1, GlobalData.team0PenaltyResult[0]);
+			game.Run(DiveLeft, "wait 4", "key Escape", "wait 45", "click boto_exit", "wait 160");
+			Assert.False(GlobalData.pauseState);
+			game.Run("click PENALTIES", "wait 40");
+			Assert.False(GlobalData.penaltyShoot);
+			Assert.False(GlobalData.keeperControlled);
+		});
+	}
+
+	[Fact]
 	public void ScoringDecidesEarlyAndGoesToSuddenDeathWhenLevel()
 	{
 		GlobalData.resetPenaltyStats();

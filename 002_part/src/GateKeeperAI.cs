@@ -227,7 +227,7 @@ public class GateKeeperAI : MonoBehaviour {
 		}
 
 
-		if (!GlobalData.penaltyShoot || timeStart >= Time.realtimeSinceStartup) return;	
+		if (!GlobalData.penaltyShoot || timeStart >= Time.realtimeSinceStartup || GlobalData.pauseState) return;	
 		
 		updatePosition();
 	}

@@ -49,6 +49,7 @@ public class Control : MonoBehaviour {
 		Application.targetFrameRate = 40;
 		gkTunning = GameObject.Find("gk").GetComponent<personalizer>();
 		GlobalData.resetPenaltyStats();
+		GlobalData.penaltyShoot = GlobalData.penaltyGoal = GlobalData.penaltyOut = GlobalData.keeperControlled = false;
 		timerEnd = 0.0f;
 	}
 	
@@ -104,9 +105,9 @@ public class Control : MonoBehaviour {
 				
 				if (!is_joystick_kick) {		//controlamos que se pegue en cierta parte de la pantalla
 					initPoint = Input.mousePosition;
-					// Touches starting in the top-right 20% corner are ignored and leave state at
-					// 0.
-					if (initPoint.x > Screen.width*0.80f && initPoint.y > Screen.height*0.80f) {
+					// Touches starting in the right 20%, down to the pause button's lower edge, are
+					// ignored and leave state at 0.
+					if (initPoint.x > Screen.width*0.80f && initPoint.y > Screen.height - Screen.width*0.15f) {
 						state = 0;
 						return;
 					}

@@ -224,6 +224,7 @@ public class guiPenalty : MonoBehaviour {
 			if ((pause_button_selected == 1 && (CustomInputManager.GetButton("O", 0) || CustomInputManager.GetButton("O", 1) || Input.GetKeyDown(KeyCode.Return))) || GUI.Button(exitButton, "", pauseStyle)){
 				if(Time.time - pauseTime>1){
 					GlobalData.state = GameState.MENU;
+					GlobalData.pauseState = false;
 					GlobalData.goToInterstital("main_menu", "");
 					MyUnitySingleton.playMusic();
 
