@@ -80,6 +80,10 @@ public class CupTests
 			Assert.NotEqual(Enumerable.Range(0, 16), ids);
 			Assert.All(GlobalData.currenteurocup.fases[0].grupos, g => Assert.All(g.jornadas.SelectMany(j => j.partidos),
 				p => Assert.Contains(g.equipos, e => e.id == p.equipo1)));
+			game.Run("click backbutton", "wait 30");
+			Assert.Contains("'Competition type'", game.Screen());
+			game.Run("click nextbutton", "wait 30");
+			Assert.Equal("group_list", game.Scene);
 		});
 	}
 

@@ -90,7 +90,7 @@ public string[] grnames = new string[]{"A","B","C","D"};
 		public override void goBack(){
 			this.fireButtonAnim("prev",botPrev.rect);
 			this.jumpScene("match_options");
-			GlobalData.state = GameState.OPTIONS;
+			GlobalData.state = GameState.CUP_BOT_OPTIONS;
 		}
 	
 }
