@@ -100,12 +100,15 @@ public class Credits : DefaultGUI
 		r.yMax = y + h;
 		gs.alignment = a;
 		Color alphacolor = GUI.color;
+		float lastAlpha = alphacolor.a;
 		alphacolor.a = anim_alpha;
 		GUI.color = alphacolor;
 		gs.normal.textColor = Color.red;
 		GUI.Label(r, titles[t], gs);
 		gs.normal.textColor = c;
 		GUI.Label(r, credits[t], gs);
+		alphacolor.a = lastAlpha;
+		GUI.color = alphacolor;
 	}
 
 	public override void goBack()
