@@ -55,6 +55,10 @@ public class CupTests
 			Assert.True(File.Exists(Path.Combine(game.folder, "saves", "eurocup0.xml")));
 			Assert.Contains("'Round 1'", game.Screen());
 			Assert.Equal(new[] { 0, 1, 2, 3 }, Group(0).equipos.Select(e => e.id));
+			// Back then next, or back twice, while the tactic screen or the preview is leaving: the cup match stays a cup match.
+			game.Run("click nextbutton", "wait 30", "click backbutton", "wait 2", "click nextbutton", "wait 30", "click nextbutton", "wait 30", "click nextbutton", "wait 30");
+			game.Run("click backbutton", "wait 2", "click nextbutton", "wait 30", "click nextbutton", "wait 30", "click backbutton", "wait 2", "click backbutton", "wait 30", "click backbutton", "wait 30");
+			Assert.Equal("group_board", game.Scene);
 			Play(game, 1);
 			Assert.Equal("group_games", game.Scene);
 			Partido ours = Group(0).jornadas[0].partidos[0];
@@ -84,6 +88,7 @@ public class CupTests
 			Assert.Contains("'Competition type'", game.Screen());
 			game.Run("click nextbutton", "wait 30");
 			Assert.Equal("group_list", game.Scene);
+			Assert.Equal(Enumerable.Range(0, 16), GlobalData.currenteurocup.fases[0].grupos.SelectMany(g => g.equipos.Select(e => e.id)));
 		});
 	}
 

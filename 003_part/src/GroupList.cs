@@ -89,6 +89,13 @@ public string[] grnames = new string[]{"A","B","C","D"};
 	}
 		public override void goBack(){
 			this.fireButtonAnim("prev",botPrev.rect);
+			// the cup's options start again from the official groups, so a draw shown here is undone
+			Eurocup official = XMLParser.loadDefaultEurocup();
+			official.fase = 1;
+			official.jornada = 1;
+			official.id = GlobalData.currenteurocup.id;
+			official.equipo = GlobalData.currenteurocup.equipo;
+			GlobalData.currenteurocup = official;
 			this.jumpScene("match_options");
 			GlobalData.state = GameState.CUP_BOT_OPTIONS;
 		}

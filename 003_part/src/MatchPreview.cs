@@ -82,7 +82,7 @@ public class MatchPreview : DefaultGUI
         {
             this.goBack();
         }
-        if (DefaultGUI.botNext.button())
+        if (DefaultGUI.botNext.button() && !base.jumpingScene)
         {
             base.fireButtonAnim("next", DefaultGUI.botNext.rect);
             if (GlobalData.state == GameState.MATCH_PREVIEW1)
@@ -99,6 +99,7 @@ public class MatchPreview : DefaultGUI
 
     public override void goBack()
     {
+        if (base.jumpingScene) return;
         base.fireButtonAnim("prev", DefaultGUI.botPrev.rect);
         if (GlobalData.state == GameState.MATCH_PREVIEW1)
         {

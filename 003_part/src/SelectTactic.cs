@@ -111,7 +111,7 @@ public class SelectTactic : DefaultGUI
         {
             this.goBack();
         }
-        if (DefaultGUI.botNext.button())
+        if (DefaultGUI.botNext.button() && !base.jumpingScene)
         {
             PlayerPrefs.SetInt("TacticSelected", this.sel_tactic);
             PlayerPrefs.Save();
