@@ -121,8 +121,8 @@ public class PenaltyTests
 			// The lower part of the pause button pauses and takes no kick.
 			game.Run("tap 864 410", "wait 45", "click boto_play", "wait 250");
 			Assert.Equal(0, GlobalData.team0PenaltyResult[0]);
-			// The keeper waits out the pause with the ball, so the shot still scores.
-			game.Run(Corner, "wait 4", "key Escape", "wait 150", "click boto_play", "wait 100", "tap 500 300", "wait 5");
+			// The keeper and his dive wait out the pause with the ball, so the shot still scores.
+			game.Run("swipe 480 100 520 400 8", "wait 4", "key Escape", "wait 150", "click boto_play", "wait 100", "tap 500 300", "wait 5");
 			Assert.Equal(1, GlobalData.team0PenaltyResult[0]);
 			game.Run(DiveLeft, "wait 4", "key Escape", "wait 45", "click boto_exit", "wait 160");
 			Assert.False(GlobalData.pauseState);

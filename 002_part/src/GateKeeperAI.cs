@@ -22,6 +22,7 @@ public class GateKeeperAI : MonoBehaviour {
 	private float timeStart = 0.0f;
 	private float blocketTime = 0.0f;
 	private float timeAtSpeed;
+	private float pausedAt = -1f;
 	
 	public GameObject ball;
 	private Vector3 initialPos;
@@ -227,7 +228,17 @@ public class GateKeeperAI : MonoBehaviour {
 		}
 
 
-		if (!GlobalData.penaltyShoot || timeStart >= Time.realtimeSinceStartup || GlobalData.pauseState) return;	
+		// While the game is paused the keeper waits, and his timers wait with him.
+		if (GlobalData.pauseState) {
+			if (pausedAt < 0f) pausedAt = Time.realtimeSinceStartup;
+			return;
+		}
+		if (pausedAt >= 0f) {
+			float paused = Time.realtimeSinceStartup - pausedAt;
+			timeStart += paused; blocketTime += paused; timeAtSpeed += paused;
+			pausedAt = -1f;
+		}
+		if (!GlobalData.penaltyShoot || timeStart >= Time.realtimeSinceStartup) return;	
 		
 		updatePosition();
 	}
