@@ -121,6 +121,10 @@ public class PenaltyTests
 			// The lower part of the pause button pauses and takes no kick.
 			game.Run("tap 864 410", "wait 45", "click boto_play", "wait 250");
 			Assert.Equal(0, GlobalData.team0PenaltyResult[0]);
+			// Nor does the pad's O that resumes.
+			game.Run("key Escape", "wait 45", "button Joy0O 1", "wait 3", "button Joy0O 0", "wait 5");
+			Assert.False(GlobalData.pauseState);
+			Assert.False(GlobalData.penaltyShoot);
 			// The keeper and his dive wait out the pause with the ball, so the shot still scores.
 			game.Run("swipe 480 100 520 400 8", "wait 4", "key Escape", "wait 150", "click boto_play", "wait 100", "tap 500 300", "wait 5");
 			Assert.Equal(1, GlobalData.team0PenaltyResult[0]);

@@ -96,7 +96,8 @@ public class Control : MonoBehaviour {
 		}
 
 		bool buttonO = CustomInputManager.GetButton("O",0);
-		if ((Input.GetMouseButtonDown(0) || buttonO  )){
+		// An "O" still held from resuming the pause (the same debounce) starts no kick.
+		if ((Input.GetMouseButtonDown(0) || buttonO && Time.time - guiPenalty.pauseTime > 1.0f)){
 			if(state == 0) {
 				if (buttonO)
 					is_joystick_kick = true;
