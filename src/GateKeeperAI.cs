@@ -3,7 +3,7 @@
  * its start position facing -z. Shortly after a shot begins, updatePosition makes one decision per
  * shot, guarded by firstSelect: the player's keeperDecision when keeperControlled, otherwise the
  * prediction from getCorrectJump. selectDecision sets the animation, speed and two timers.
- * timeAtSpeed bounds a sideways dive along x. blocketTime holds the keeper until the action
+ * timeAtSpeed bounds a sideways dive along x. blockedTime holds the keeper until the action
  * finishes; after that it plays the win or lose animation, or chases the ball inside a clamped
  * box.
  */
@@ -20,7 +20,7 @@ public class GateKeeperAI : MonoBehaviour {
 	Vector3 dir = Vector3.zero;
 	public float speed;
 	private float timeStart = 0.0f;
-	private float blocketTime = 0.0f;
+	private float blockedTime = 0.0f;
 	private float timeAtSpeed;
 	private float pausedAt = -1f;
 	
@@ -64,10 +64,10 @@ public class GateKeeperAI : MonoBehaviour {
 			return;
 		}
 		
-		// blocketTime was zeroed while idle, so the computer keeper also decides on its first
+		// blockedTime was zeroed while idle, so the computer keeper also decides on its first
 		// update.
-		if (this.blocketTime < Time.realtimeSinceStartup && ! firstSelect && ! GlobalData.keeperControlled) {
-			this.blocketTime = 0.0f;
+		if (this.blockedTime < Time.realtimeSinceStartup && ! firstSelect && ! GlobalData.keeperControlled) {
+			this.blockedTime = 0.0f;
 			setAction (GlobalData.typesAnimKeeper.keeperIdle);			
 			selectDecision(-1);
 			firstSelect = true;
@@ -81,7 +81,7 @@ public class GateKeeperAI : MonoBehaviour {
 			this.transform.position = auxiliar;
 			return;
 		} else {
-			if (this.blocketTime < Time.realtimeSinceStartup) {
+			if (this.blockedTime < Time.realtimeSinceStartup) {
 				if(GlobalData.penaltyGoal)	{
 						setAction (GlobalData.typesAnimKeeper.keeperWin);					
 					return;
@@ -171,7 +171,7 @@ public class GateKeeperAI : MonoBehaviour {
 		// Running out blocks for 0.5 s. A dive slides for 0.55 s and blocks for 1.14 s. Any other
 		// action stands still for 1 s.
 		if ( result == GlobalData.typesKeeper.runForwards) {
-			this.blocketTime = Time.realtimeSinceStartup+0.5f;
+			this.blockedTime = Time.realtimeSinceStartup+0.5f;
 			setDestination(ball.transform.position.x, ball.transform.position.z);
 			setAction (GlobalData.typesAnimKeeper.keeperRun);
 			this.speed = speedRunning;
@@ -180,18 +180,18 @@ public class GateKeeperAI : MonoBehaviour {
 			if (result == GlobalData.typesKeeper.leftJump) {
 				setAction (result);
 				this.speed = -speedLateralSave;
-				this.blocketTime = Time.realtimeSinceStartup+1.14f;
+				this.blockedTime = Time.realtimeSinceStartup+1.14f;
 				timeAtSpeed = Time.realtimeSinceStartup+0.55f;
 				
 			} else if (result == GlobalData.typesKeeper.rightJump) {
 				setAction (result);
 				this.speed = speedLateralSave;
-				this.blocketTime = Time.realtimeSinceStartup+1.14f;
+				this.blockedTime = Time.realtimeSinceStartup+1.14f;
 				timeAtSpeed = Time.realtimeSinceStartup+0.55f;
 				
 			} else {
 				setAction (result);				this.speed = speedStopped;
-				this.blocketTime = Time.realtimeSinceStartup+1.0f;
+				this.blockedTime = Time.realtimeSinceStartup+1.0f;
 				timeAtSpeed = 0;
 			}
 		}
@@ -210,7 +210,7 @@ public class GateKeeperAI : MonoBehaviour {
 
 
 		if (!GlobalData.penaltyShoot) {
-			this.blocketTime = 0.0f;
+			this.blockedTime = 0.0f;
 			this.speed = speedStopped;
 			setAction (GlobalData.typesAnimKeeper.keeperIdle);			
 			firstSelect = false;
@@ -235,7 +235,7 @@ public class GateKeeperAI : MonoBehaviour {
 		}
 		if (pausedAt >= 0f) {
 			float paused = Time.realtimeSinceStartup - pausedAt;
-			timeStart += paused; blocketTime += paused; timeAtSpeed += paused;
+			timeStart += paused; blockedTime += paused; timeAtSpeed += paused;
 			pausedAt = -1f;
 		}
 		if (!GlobalData.penaltyShoot || timeStart >= Time.realtimeSinceStartup) return;	

@@ -434,7 +434,7 @@ public class Globals : MonoBehaviour {
                     auxPersonalizerScript = team0Richard[i].GetComponent<personalizer>();
                     auxPersonalizerScript.teamTexture = 0;
                     if(GlobalData.team1.name.Equals("France") || GlobalData.team1.name.Equals("England"))
-                        auxPersonalizerScript.nigger = ((int)(UnityEngine.Random.value * 100)) % 2 == 0;
+                        auxPersonalizerScript.darkSkin = ((int)(UnityEngine.Random.value * 100)) % 2 == 0;
 		    	}else{
 		    		team1Richard[i] = Instantiate(tallMidLittle[0], Vector3.zero, Quaternion.identity) as GameObject;
 		    		team1Script[i] = team1Richard[i].GetComponent<AnimationController>();
@@ -442,7 +442,7 @@ public class Globals : MonoBehaviour {
                     auxPersonalizerScript = team1Richard[i].GetComponent<personalizer>();
                     auxPersonalizerScript.teamTexture = 1;
                     if(GlobalData.team2.name.Equals("France") || GlobalData.team2.name.Equals("England"))
-                        auxPersonalizerScript.nigger = ((int)(UnityEngine.Random.value * 100)) % 2 == 0;					
+                        auxPersonalizerScript.darkSkin = ((int)(UnityEngine.Random.value * 100)) % 2 == 0;					
 		    	}
 		    }
 		    if(team==0){
@@ -467,7 +467,7 @@ public class Globals : MonoBehaviour {
 
 
 	}
-	private void updateCameraReply() {
+	private void updateCameraReplay() {
 		if (!replayState) {
 			if (currentReplayCam != null) {
 				currentReplayCam.camera.enabled = false; 
@@ -758,7 +758,7 @@ public class Globals : MonoBehaviour {
 		}
 				
 		int touchCount = 0;//don't touch
-		updateCameraReply();
+		updateCameraReplay();
 		if (replayState && replayStartTime < Time.realtimeSinceStartup && replayCount < 2*replaySystem.size()) {
 			touchCount = Input.touchCount;
 			if (touchCount > 0 || navigateStart() || CustomInputManager.GetButton("O", 0) || CustomInputManager.GetButton("O", 1)) {

@@ -22,33 +22,33 @@ public class MatchOptions : DefaultGUI
         base.has_bg = true;
         base.title = "Options";
         base.title_anim = true;
-        this.bar = new DefaultGUI.GUIObject("newGUI/fondo_box", (TextAnchor)4, 0f, 0f, null);
+        this.bar = new DefaultGUI.GUIObject("newGUI/fondo_box", TextAnchor.MiddleCenter, 0f, 0f, null);
         this.rtitle = new Rect((float)160 * DefaultGUI.xp, (float)350 * DefaultGUI.yp + this.bar.rect.yMin, (float)600 * DefaultGUI.xp, (float)40 * DefaultGUI.yp);
-        int @int = PlayerPrefs.GetInt("DifficultyLevel", 0);
-        int int2 = PlayerPrefs.GetInt("Duration", 1);
-        float num = 430f;
-        float num2 = 500f;
-        float num3 = 0f;
+        int difficulty = PlayerPrefs.GetInt("DifficultyLevel", 0);
+        int duration = PlayerPrefs.GetInt("Duration", 1);
+        float difficultyTop = 430f;
+        float durationTop = 500f;
+        float typeTop = 0f;
         if (GlobalData.state == GameState.CUP_BOT_OPTIONS)
         {
-            num = 410f;
-            num2 = 470f;
-            num3 = 530f;
+            difficultyTop = 410f;
+            durationTop = 470f;
+            typeTop = 530f;
         }
-        this.dificultat = new DefaultGUI.GUISelect(new Rect((float)220 * DefaultGUI.xp, this.bar.rect.yMin + num * DefaultGUI.yp, (float)500 * DefaultGUI.xp, (float)220 * DefaultGUI.yp), new string[]
+        this.dificultat = new DefaultGUI.GUISelect(new Rect((float)220 * DefaultGUI.xp, this.bar.rect.yMin + difficultyTop * DefaultGUI.yp, (float)500 * DefaultGUI.xp, (float)220 * DefaultGUI.yp), new string[]
         {
             "easy",
             "medium",
             "hard"
-        }, @int, "Difficulty");
-        this.duracion = new DefaultGUI.GUISelect(new Rect((float)220 * DefaultGUI.xp, this.bar.rect.yMin + num2 * DefaultGUI.yp, (float)500 * DefaultGUI.xp, (float)220 * DefaultGUI.yp), new string[]
+        }, difficulty, "Difficulty");
+        this.duracion = new DefaultGUI.GUISelect(new Rect((float)220 * DefaultGUI.xp, this.bar.rect.yMin + durationTop * DefaultGUI.yp, (float)500 * DefaultGUI.xp, (float)220 * DefaultGUI.yp), new string[]
         {
             "3 min",
             "5 min",
             "10 min",
             "15 min"
-        }, int2, "Match length");
-        this.tipo = new DefaultGUI.GUISelect(new Rect((float)220 * DefaultGUI.xp, this.bar.rect.yMin + num3 * DefaultGUI.yp, (float)500 * DefaultGUI.xp, (float)220 * DefaultGUI.yp), new string[]
+        }, duration, "Match length");
+        this.tipo = new DefaultGUI.GUISelect(new Rect((float)220 * DefaultGUI.xp, this.bar.rect.yMin + typeTop * DefaultGUI.yp, (float)500 * DefaultGUI.xp, (float)220 * DefaultGUI.yp), new string[]
         {
             "Official",
             "Random"

@@ -19,16 +19,16 @@ public class MatchPreview : DefaultGUI
 
     public override void CustomStart()
     {
-        this.logo = new DefaultGUI.GUIObject("newGUI/logo_striker_soccer", (TextAnchor)1, 0f, 12f, null);
-        this.banda = new DefaultGUI.GUIObject("newGUI/pastilla_tria_camisetas", (TextAnchor)1, 0f, 250f, null);
-        this.bandera1 = new DefaultGUI.GUIObject("newGUI/banderes/" + GlobalData.team1.flag, 0, 220f, 280f, null);
-        this.bandera2 = new DefaultGUI.GUIObject("newGUI/banderes/" + GlobalData.team2.flag, (TextAnchor)2, 220f, 280f, null);
-        this.player1 = new DefaultGUI.GUIObject(0, -140f, 40f, 1200f, 600f, true);
-        GameObject gameObject = GameObject.Find("player 1/player_normal_mesh");
-        gameObject.renderer.material.mainTexture = PlayerTextures.getPlayerTexture(GlobalData.team1.texture);
-        gameObject = GameObject.Find("player 2/player_normal_mesh");
-        gameObject.renderer.material.mainTexture = PlayerTextures.getPlayerTexture(GlobalData.team2.texture);
-        this.labelr = new Rect(0f, this.banda.rect.yMin, (float)Screen.width, this.banda.rect.height);
+        this.logo = new DefaultGUI.GUIObject("newGUI/logo_striker_soccer", TextAnchor.UpperCenter, 0f, 12f, null);
+        this.banda = new DefaultGUI.GUIObject("newGUI/pastilla_tria_camisetas", TextAnchor.UpperCenter, 0f, 250f, null);
+        this.bandera1 = new DefaultGUI.GUIObject("newGUI/banderes/" + GlobalData.team1.flag, TextAnchor.UpperLeft, 220f, 280f, null);
+        this.bandera2 = new DefaultGUI.GUIObject("newGUI/banderes/" + GlobalData.team2.flag, TextAnchor.UpperRight, 220f, 280f, null);
+        this.player1 = new DefaultGUI.GUIObject(TextAnchor.UpperLeft, -140f, 40f, 1200f, 600f, true);
+        GameObject playerMesh = GameObject.Find("player 1/player_normal_mesh");
+        playerMesh.renderer.material.mainTexture = PlayerTextures.getPlayerTexture(GlobalData.team1.texture);
+        playerMesh = GameObject.Find("player 2/player_normal_mesh");
+        playerMesh.renderer.material.mainTexture = PlayerTextures.getPlayerTexture(GlobalData.team2.texture);
+        this.labelr = new Rect(0f, this.banda.rect.yMin, Screen.width, this.banda.rect.height);
         base.has_bg = true;
         iTween.ValueTo(base.gameObject, new Hashtable
         {

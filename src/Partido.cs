@@ -10,7 +10,7 @@ public class Partido{
 	/// <summary>
 	/// Shared by every match, so all results come from one random sequence.
 	/// </summary>
-	private static System.Random ns=new System.Random();
+	private static System.Random random=new System.Random();
 
 	public int id;
 	public int equipo1;
@@ -35,11 +35,11 @@ public class Partido{
 	
 	public void playRandomMatch(int level1, int level2){
 		// Goals fall in 0 to 2*level+1: level 2 calls Next(6), which gives 0 to 5.
-		goles1=ns.Next((level1+1)*2);
-		goles2=ns.Next((level2+1)*2);
+		goles1=random.Next((level1+1)*2);
+		goles2=random.Next((level2+1)*2);
 		if(goles1==goles2){
 			// Only a drawn score sets a penalty winner, either 1 or 2.
-			ganador_penaltis=ns.Next(2)+1;
+			ganador_penaltis=random.Next(2)+1;
 		}
 		jugado=1;
 	}

@@ -21,7 +21,7 @@ public class PlayerTextures
 		return texture;
 	}
 
-	public static Texture2D getPlayerTextureNotNigger(string name)
+	public static Texture2D getPlayerTextureUncached(string name)
 	{
 		Texture2D texture = (Texture2D)Resources.Load("player_textures/avatar_full_df_"+name, typeof(Texture2D));
 		return texture;

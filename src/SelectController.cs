@@ -58,15 +58,15 @@ public class SelectController : DefaultGUI
         base.has_bg = true;
         base.title = "Select controls";
         base.title_anim = true;
-        this.bg = new DefaultGUI.GUIObject("newGUI/fondo_grupos", (TextAnchor)4, 0f, 0f, null);
-        this.box = new DefaultGUI.GUIObject("newGUI/menu_tactics", (TextAnchor)4, -225f, 0f, null);
-        this.box2 = new DefaultGUI.GUIObject("newGUI/menu_tactics", (TextAnchor)4, 220f, 0f, null);
+        this.bg = new DefaultGUI.GUIObject("newGUI/fondo_grupos", TextAnchor.MiddleCenter, 0f, 0f, null);
+        this.box = new DefaultGUI.GUIObject("newGUI/menu_tactics", TextAnchor.MiddleCenter, -225f, 0f, null);
+        this.box2 = new DefaultGUI.GUIObject("newGUI/menu_tactics", TextAnchor.MiddleCenter, 220f, 0f, null);
         this.rtitle = new Rect(this.box.rect.xMin, this.box.rect.yMin + 5f * DefaultGUI.yp, 310f * DefaultGUI.xp, 40f * DefaultGUI.yp);
         this.rtit1 = new Rect(this.box.rect.x + 20f * DefaultGUI.xp, this.box.rect.y, this.box.rect.width, 44f * DefaultGUI.yp);
         this.rtit2 = new Rect(this.box2.rect.x + 20f * DefaultGUI.xp, this.box2.rect.y, this.box2.rect.width, 44f * DefaultGUI.yp);
-        this.button_tactile = new DefaultGUI.GUIObject("newGUI/boto_tactil", (TextAnchor)4, 0f, -95f, null);
-        this.button_pad1 = new DefaultGUI.GUIObject("newGUI/boto_pad", (TextAnchor)4, 0f, 25f, null);
-        this.button_pad2 = new DefaultGUI.GUIObject("newGUI/boto_pad", (TextAnchor)4, 0f, 145f, null);
+        this.button_tactile = new DefaultGUI.GUIObject("newGUI/boto_tactil", TextAnchor.MiddleCenter, 0f, -95f, null);
+        this.button_pad1 = new DefaultGUI.GUIObject("newGUI/boto_pad", TextAnchor.MiddleCenter, 0f, 25f, null);
+        this.button_pad2 = new DefaultGUI.GUIObject("newGUI/boto_pad", TextAnchor.MiddleCenter, 0f, 145f, null);
         if (GlobalData.isOUYA)
         {
             this.button_pad1.rect.y = this.button_pad1.rect.y - 120f * DefaultGUI.yp;

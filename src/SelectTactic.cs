@@ -27,18 +27,18 @@ public class SelectTactic : DefaultGUI
         base.title = "Select your tactic";
         base.has_bg = true;
         base.title_anim = true;
-        this.bg = new DefaultGUI.GUIObject("newGUI/fondo_grupos", (TextAnchor)4, 0f, 0f, null);
-        this.box = new DefaultGUI.GUIObject("newGUI/menu_tactics", (TextAnchor)4, -225f, 0f, null);
-        this.map = new DefaultGUI.GUIObject("newGUI/camp_futbol", (TextAnchor)4, 144f, 16f, null);
-        this.pin = new DefaultGUI.GUIObject("newGUI/fitxa_tactica", 0, 0f, 0f, null);
+        this.bg = new DefaultGUI.GUIObject("newGUI/fondo_grupos", TextAnchor.MiddleCenter, 0f, 0f, null);
+        this.box = new DefaultGUI.GUIObject("newGUI/menu_tactics", TextAnchor.MiddleCenter, -225f, 0f, null);
+        this.map = new DefaultGUI.GUIObject("newGUI/camp_futbol", TextAnchor.MiddleCenter, 144f, 16f, null);
+        this.pin = new DefaultGUI.GUIObject("newGUI/fitxa_tactica", TextAnchor.UpperLeft, 0f, 0f, null);
         this.rtitle = new Rect(this.box.rect.xMin, this.box.rect.yMin + 5f * DefaultGUI.yp, 310f * DefaultGUI.xp, 40f * DefaultGUI.yp);
         this.botons = new DefaultGUI.GUIObject[this.tactics.Length];
-        float num = this.box.rect.xMin / DefaultGUI.xp + 76f;
-        float num2 = this.box.rect.yMin / DefaultGUI.yp + 54f;
+        float left = this.box.rect.xMin / DefaultGUI.xp + 76f;
+        float top = this.box.rect.yMin / DefaultGUI.yp + 54f;
         base.buttons.Add(DefaultGUI.botNext);
         for (int i = 0; i < this.tactics.Length; i++)
         {
-            this.botons[i] = new DefaultGUI.GUIObject(this.tactics[i].name, 0, num, num2 + (float)i * 50f, DefaultGUI.default_skin.GetStyle("buttontactic"));
+            this.botons[i] = new DefaultGUI.GUIObject(this.tactics[i].name, TextAnchor.UpperLeft, left, top + i * 50f, DefaultGUI.default_skin.GetStyle("buttontactic"));
             base.buttons.Add(this.botons[i]);
         }
         base.buttons.Add(DefaultGUI.botPrev);
@@ -92,9 +92,9 @@ public class SelectTactic : DefaultGUI
         this.map.draw();
         for (int i = 0; i < 10; i++)
         {
-            float num = ((float)0 + (float)this.tactics[this.sel_tactic].positionsx[i]) / 14f * 252f * DefaultGUI.xp;
-            float num2 = (float)(15 - ((float)0 + (float)this.tactics[this.sel_tactic].positionsy[i])) / 15f * this.map.rect.height;
-            this.pin.moveToTop(num + this.map.rect.xMin + 23f * DefaultGUI.xp, num2 + this.map.rect.yMin);
+            float x = this.tactics[this.sel_tactic].positionsx[i] / 14f * 252f * DefaultGUI.xp;
+            float y = (15 - this.tactics[this.sel_tactic].positionsy[i]) / 15f * this.map.rect.height;
+            this.pin.moveToTop(x + this.map.rect.xMin + 23f * DefaultGUI.xp, y + this.map.rect.yMin);
             this.pin.draw();
         }
         for (int j = 0; j < this.botons.Length; j++)

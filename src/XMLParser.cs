@@ -122,14 +122,14 @@ public class XMLParser : MonoBehaviour
         size = getChildName(result);
         string childName = ByteArrayToStr(result, size);
         size = getValue(StrToByteArray("name"), 4, result);
-        string valorDejoso = ByteArrayToStr(result, size);
+        string nameValue = ByteArrayToStr(result, size);
 
         while (goToNextChild())
         {
             size = getChildName(result);
             childName = ByteArrayToStr(result, size);
             size = getValue(StrToByteArray("name"), 4, result);
-            valorDejoso = ByteArrayToStr(result, size);
+            nameValue = ByteArrayToStr(result, size);
         }
 
         goToRoot();

@@ -5,7 +5,7 @@ public class personalizer : MonoBehaviour {
 	
 	public Material[] hairMaterial;
 	private static string[] hairNames	= {"hair0", "hair1", "hair2", "hair3", "hair4", "hair5", "hair6", "hair7", "asdasd"};
-	public bool nigger;
+	public bool darkSkin;
 	
 	
 	public void ShowHair(int id){
@@ -18,7 +18,7 @@ public class personalizer : MonoBehaviour {
 	
 	int calculateRandomHair(){
 		int hair = ((int)(Random.value*100)) % 9;
-		if(nigger && (hair==3 || hair == 5 || hair == 9)) 
+		if(darkSkin && (hair==3 || hair == 5 || hair == 9)) 
 			hair++;
 		
 		return hair;
@@ -27,7 +27,7 @@ public class personalizer : MonoBehaviour {
 	
 	int calculateRandomHairMaterial(){
 		int rand = ((int)(Random.value*100)) % 5;
-		if(nigger){
+		if(darkSkin){
 			if(rand == 1 || rand == 3) rand++;
 		}
 		return rand;
@@ -100,10 +100,10 @@ public class personalizer : MonoBehaviour {
 			foreach(Transform t in this.transform){
 				if(t.name == "player_normal_mesh"){
 					if(GlobalData.team1.name.Equals("France") || GlobalData.team1.name.Equals("England")){
-						if(nigger)
+						if(darkSkin)
 							t.renderer.material.mainTexture = PlayerTextures.getPlayerTexture(GlobalData.team1.texture);
 						else
-							t.renderer.material.mainTexture = PlayerTextures.getPlayerTextureNotNigger(GlobalData.team1.texture);
+							t.renderer.material.mainTexture = PlayerTextures.getPlayerTextureUncached(GlobalData.team1.texture);
 					}
 					else{
 						t.renderer.material.mainTexture = PlayerTextures.getPlayerTexture(GlobalData.team1.texture);
@@ -116,10 +116,10 @@ public class personalizer : MonoBehaviour {
 			foreach(Transform t in this.transform){
 				if(t.name == "player_normal_mesh"){
 					if(GlobalData.team2.name.Equals("France") || GlobalData.team2.name.Equals("England")){
-						if(nigger)
+						if(darkSkin)
 							t.renderer.material.mainTexture = PlayerTextures.getPlayerTexture(GlobalData.team2.texture);
 						else
-							t.renderer.material.mainTexture = PlayerTextures.getPlayerTextureNotNigger(GlobalData.team2.texture);
+							t.renderer.material.mainTexture = PlayerTextures.getPlayerTextureUncached(GlobalData.team2.texture);
 					}
 					else{
 						t.renderer.material.mainTexture = PlayerTextures.getPlayerTexture(GlobalData.team2.texture);
