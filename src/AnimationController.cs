@@ -184,7 +184,7 @@ public class AnimationController : MonoBehaviour {
 			
 		case KEEPER_SHOOTING:
 			animation.Stop();
-			audioController.playAnimation(0);
+			audioController.playAnimation(AudioController.KICK);
 			animation.CrossFade("gkIdle");
 			animation.CrossFadeQueued("gkIdleKick",0.3f,QueueMode.PlayNow);
 			break;
@@ -267,7 +267,7 @@ public class AnimationController : MonoBehaviour {
 			break;
 			
 		case SHOOTING:
-			audioController.playAnimation(0);
+			audioController.playAnimation(AudioController.KICK);
 			animation.Stop();
 			// actualAnimation still holds the old state here, so a shot from RUNNING or
 			// RUNNING_WITH_BALL plays runshot over run, otherwise idleshot over idle.
@@ -284,7 +284,7 @@ public class AnimationController : MonoBehaviour {
 			animation.Stop();
 			animation.CrossFade("idle");
 			animation.CrossFadeQueued("tackle",0.3f,QueueMode.PlayNow);
-			audioController.playAnimation(3);
+			audioController.playAnimation(AudioController.TACKLE);
 			break;
 			
 		case CELEBRATION:
@@ -296,7 +296,7 @@ public class AnimationController : MonoBehaviour {
 			break;
 			
 		case ONFLOOR:
-			audioController.playAnimation(2);
+			audioController.playAnimation(AudioController.FALL);
 			animation.Stop();
 			animation.CrossFade("idle");
 			animation.CrossFadeQueued("fall",0.3f,QueueMode.PlayNow);

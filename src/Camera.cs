@@ -14,8 +14,8 @@ public class Camera : MonoBehaviour {
 	private GameObject[] ball;
 	private Vector3 movement;
 	private Vector3 auxiliar;
-	private Vector3 translationInit = new Vector3(0, 0, 0);
-	private Vector3 translationMask = new Vector3(0, 0, 0);
+	private Vector3 translationInit = Vector3.zero;
+	private Vector3 translationMask = Vector3.zero;
 	
 	private float lastSpeed;
 	private float speed;

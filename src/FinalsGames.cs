@@ -108,7 +108,7 @@ public class FinalsGames : DefaultGUI
 		r2.yMin = r2.yMin + 40*yp;
 		r2.yMax = r2.yMax + 40*yp;
 		guiteamsgames[p.equipo2].moveToTop(r.xMin - (shrink-10)* xp, r2.yMin - shrink* yp);
-		guiteamsgames[p.equipo2].drawShrink(45);
+		guiteamsgames[p.equipo2].drawShrink(shrink);
 		GUI.Label(r2, teams[p.equipo2].name, (GlobalData.currenteurocup.equipo!=p.equipo2 ? "leftlabelblack" : "leftlabelwhite"));
 		r2.xMin = r.xMin + 275 * xp;
 		GUI.Label(r2,""+(p.jugado==1 ? ""+p.goles2: "-") , (GlobalData.currenteurocup.equipo!=p.equipo2 ? "leftlabelblack" : "leftlabelwhite"));

@@ -364,7 +364,7 @@ public class Globals : MonoBehaviour {
 		localFlagStyle.normal.background = localFlag;
 		visitorFlagStyle.normal.background = visitorFlag;
 
-		lastResult = 9;
+		lastResult = GAME_WAITING;
 		team0Richard = new GameObject[10];
 		team1Richard = new GameObject[10];
 		keeper0Richard = new GameObject[1];
@@ -386,7 +386,7 @@ public class Globals : MonoBehaviour {
 		for(int i = 0;i<25;i++){
 			states[i] = 0;
 		}
-		auxV3 = new Vector3(0f,0f,0f);
+		auxV3 = Vector3.zero;
         byte[] team0Tactic = loadTactic(GlobalData.TacticTeam0);
         byte[] team1Tactic = loadTactic(GlobalData.TacticTeam1);
 
@@ -918,8 +918,8 @@ public class Globals : MonoBehaviour {
 		
 		switch(state) {
 		case GAME_GOAL:
-			audioController.playAnimation(1);
-			audioController.playAnimation(6);
+			audioController.playAnimation(AudioController.WHISTLE);
+			audioController.playAnimation(AudioController.GOAL);
 			goal.renderer.enabled = true;
 			goal.animation.Stop();
 			goal.animation.Play();
@@ -933,16 +933,16 @@ public class Globals : MonoBehaviour {
 		case GAME_GOALKICK:
 		case GAME_CORNER:
 		case GAME_THROWIN:
-			audioController.playAnimation(1);
+			audioController.playAnimation(AudioController.WHISTLE);
 			break;
 		case GAME_FAULT:
-			audioController.playAnimation(7);
-			audioController.playAnimation(1);
+			audioController.playAnimation(AudioController.BUUUH);
+			audioController.playAnimation(AudioController.WHISTLE);
 			break;
 		case GAME_END:
 		case GAME_HALFTIME:
 			current_half = 1;
-			audioController.playAnimation(5);
+			audioController.playAnimation(AudioController.WHISTLE3);
  			break;
 		}
 	}

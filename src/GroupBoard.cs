@@ -173,8 +173,8 @@ private int[] colspos2 = new int[]{90,300,410,620};
 			games[j].xMin = box2.rect.xMin+colspos2[3]*xp;
 			GUI.Label (games[j],(p.jugado !=0)?""+p.goles2:"-","leftlabelblack");
 
-			guiteamsgames[t1].drawShrink(45);
-			guiteamsgames[t2].drawShrink(45);
+			guiteamsgames[t1].drawShrink(shrink);
+			guiteamsgames[t2].drawShrink(shrink);
 			if(t1==GlobalData.currenteurocup.equipo || t2==GlobalData.currenteurocup.equipo) nextGame = p;
 		}
 

@@ -99,8 +99,8 @@ private int[] colspos2 = new int[]{90,300,410,620};
 
 				guiteamsgames[t1].moveToTop(box[i].rect.xMin-(shrink-40)*xp,box[i].rect.yMin+ j*42*yp - (shrink-48)*yp);
 				guiteamsgames[t2].moveToTop(box[i].rect.xMin-(shrink-360)*xp,box[i].rect.yMin+ j*42*yp - (shrink-48)*yp);
-				guiteamsgames[t1].drawShrink(45);
-				guiteamsgames[t2].drawShrink(45);
+				guiteamsgames[t1].drawShrink(shrink);
+				guiteamsgames[t2].drawShrink(shrink);
 			}
 		}
 

@@ -46,7 +46,7 @@ public class accelerometerController : MonoBehaviour {
 		
 		this.accelDir = new Vector2();
 		this.accelDirOffset = new Vector2();
-		this.accelDirLast = new Vector2(0.0f,0.0f);
+		this.accelDirLast = Vector2.zero;
 
 	}
 	

@@ -67,7 +67,7 @@ public class ballPhysics : MonoBehaviour {
 
 
 		var w = 0f;
-		angularVelocity = new Vector3(0,1,0) * w / radius;
+		angularVelocity = Vector3.up * w / radius;
 	}
 	
 	
@@ -179,7 +179,7 @@ public class ballPhysics : MonoBehaviour {
 				GlobalData.penaltyGoal = GlobalData.penaltyOut ? false : true;
 			}else{
 				GlobalData.penaltyOut = GlobalData.penaltyGoal ? false : true;
-				audioController.playAnimation (6);
+				audioController.playAnimation (AudioController.GOAL);
 			}
 		}
 
