@@ -39,9 +39,7 @@ public class CustomInputManager : MonoBehaviour {
 		// Needs Android, and mController must exist before any static reader is called.
 		AndroidJavaClass jUnityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject jContext = jUnityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
-		AndroidJavaObject o;
-		o = Controller.getInstance(jContext);
-		mController = new Controller(o);
+		mController = new Controller(Controller.getInstance(jContext));
 		mController.init();
 		existsMOGA();
 	}

@@ -61,12 +61,12 @@ public class DefaultGUI : MonoBehaviour
 		if(default_skin == null) {
 			mobileIntegration.inicializar(GlobalData.getUrlCurrent(), GlobalData.isLite);
 			LocaleManager.loadCurrentLocale();
-			float proportion = ((float)Screen.width+0) / ((float)Screen.height+0);
+			float proportion = (float)Screen.width / Screen.height;
 			finalw = 960;
 			finalh = (finalw) / proportion;
 			
-			xp = ((float)Screen.width+0) / finalw;
-			yp = ((float)Screen.height+0) / finalh;
+			xp = Screen.width / finalw;
+			yp = Screen.height / finalh;
 		
 			default_skin  = (GUISkin)Resources.Load("newGUI/default");			
 			if(Screen.width <= 640)
@@ -93,17 +93,17 @@ public class DefaultGUI : MonoBehaviour
 			botPrev = new GUIObject("", TextAnchor.LowerLeft, 15 + ouya_offset, 17 + ouya_offset, default_skin.GetStyle("backbutton"+(!GlobalData.isOUYA?"":"_ouya")));
 			botNext = new GUIObject("", TextAnchor.LowerRight, 15 + ouya_offset, 17 + ouya_offset, default_skin.GetStyle("nextbutton"+(!GlobalData.isOUYA?"":"_ouya")));
 			
-			cornerTop = new GUIObject("newGUI/corner_top", TextAnchor.UpperLeft, 0, 0, (GUIStyle)null);
-			cornerBottom = new GUIObject("newGUI/corner_bot", TextAnchor.LowerRight, 0, 0, (GUIStyle)null);
+			cornerTop = new GUIObject("newGUI/corner_top", TextAnchor.UpperLeft, 0, 0, null);
+			cornerBottom = new GUIObject("newGUI/corner_bot", TextAnchor.LowerRight, 0, 0, null);
 			
 			headerBar = new GUIObject("", TextAnchor.UpperLeft, 0, 12 + ouya_offset, default_skin.GetStyle("header"));
 
 			if(GlobalData.isOUYA)
 			{
-				ouya_o = new GUIObject("newGUI/ouya_o", TextAnchor.UpperLeft, 0, 0, (GUIStyle)null);
-				ouya_u = new GUIObject("newGUI/ouya_u", TextAnchor.UpperLeft, 0, 0, (GUIStyle)null);
-				ouya_y = new GUIObject("newGUI/ouya_y", TextAnchor.UpperLeft, 0, 0, (GUIStyle)null);
-				ouya_a = new GUIObject("newGUI/ouya_a", TextAnchor.UpperLeft, 0, 0, (GUIStyle)null);
+				ouya_o = new GUIObject("newGUI/ouya_o", TextAnchor.UpperLeft, 0, 0, null);
+				ouya_u = new GUIObject("newGUI/ouya_u", TextAnchor.UpperLeft, 0, 0, null);
+				ouya_y = new GUIObject("newGUI/ouya_y", TextAnchor.UpperLeft, 0, 0, null);
+				ouya_a = new GUIObject("newGUI/ouya_a", TextAnchor.UpperLeft, 0, 0, null);
 			}
 		}
 		
@@ -284,11 +284,8 @@ public class DefaultGUI : MonoBehaviour
 		diffTime = Time.realtimeSinceStartup - startTime;
 		
 		GUI.skin = default_skin;
-		float lastAlpha;
-		lastAlpha = alpha;
-		
 		Color col = GUI.color;
-		col.a = lastAlpha;
+		col.a = alpha;
 		GUI.color = col;
 		if(has_bg)
 		{
@@ -302,9 +299,8 @@ public class DefaultGUI : MonoBehaviour
 
 		CustomGUI();
 
-		lastAlpha = alpha;
 		col = GUI.color;
-		col.a = lastAlpha;
+		col.a = alpha;
 		GUI.color = col;
 		if(title != null) {
 			col = GUI.color;
@@ -315,19 +311,15 @@ public class DefaultGUI : MonoBehaviour
 
 		if(jumpingScene)
 		{
-			float lastA;
-			lastA = jumpSceneAlpha;
 			col = GUI.color;
-			col.a = lastA;
+			col.a = jumpSceneAlpha;
 			GUI.color = col;
 			GUI.DrawTexture(fullWindowRect, textoverlay, ScaleMode.StretchToFill);
 			
 			if(jumpSceneAlpha > 0.5f)
 			{
-				float a;
-				a = (jumpSceneAlpha-0.5f)*2;
 				col = GUI.color;
-				col.a = a;
+				col.a = (jumpSceneAlpha-0.5f)*2;
 				GUI.color = col;
 				GUI.Label(fullWindowRect, "Loading...", "centeredlabel");
 			}
@@ -374,7 +366,6 @@ public class DefaultGUI : MonoBehaviour
 	}
 
 	public static Rect getRectSize(TextAnchor anchor, float offsetx, float offsety, float w, float h) {
-		Rect r;
 		float x = 0;
 		float y = 0;
 
@@ -426,9 +417,7 @@ public class DefaultGUI : MonoBehaviour
 			break;
 		}
 
-		r = new Rect(x, y, w, h);
-
-		return r;
+		return new Rect(x, y, w, h);
 	}
 
 	public virtual void buttonUpdate(Rect r) {
@@ -584,7 +573,7 @@ public class DefaultGUI : MonoBehaviour
 	}
 
 	private float valorate(float val1, float val2) {
-		return Mathf.Round(val1/(val2/20))*1.0f;
+		return Mathf.Round(val1/(val2/20));
 	}
 
 	private float getCoordinateValue(GUIObject but, bool vertical_axis) {
@@ -776,9 +765,8 @@ public class DefaultGUI : MonoBehaviour
 	
 		public virtual void draw() {
 			float lastA = GUI.color.a;
-			float a = alpha;
 			Color col = GUI.color;
-			col.a = a;
+			col.a = alpha;
 			GUI.color = col;
 			
 			GUI.DrawTexture(rect, tx, ScaleMode.ScaleToFit);
@@ -796,9 +784,8 @@ public class DefaultGUI : MonoBehaviour
 			rect_shrink.width = rect.width * proporcion;
 			rect_shrink.height = rect.height * proporcion;
 			float lastA = GUI.color.a;
-			float a = alpha;
 			Color col = GUI.color;
-			col.a = a;
+			col.a = alpha;
 			GUI.color = col;
 			GUI.DrawTexture(rect_shrink, tx);
 			col = GUI.color;
@@ -808,9 +795,8 @@ public class DefaultGUI : MonoBehaviour
 	
 		public virtual void drawlabel() {
 			float lastA = GUI.color.a;
-			float a = alpha;
 			Color col = GUI.color;
-			col.a = a;
+			col.a = alpha;
 			GUI.color = col;
 			GUI.Label(rect, label, st);
 			col = GUI.color;
@@ -820,9 +806,8 @@ public class DefaultGUI : MonoBehaviour
 	
 		public virtual void draw(string tit) {
 			float lastA = GUI.color.a;
-			float a = alpha;
 			Color col = GUI.color;
-			col.a = a;
+			col.a = alpha;
 			GUI.color = col;
 			st.normal.background = (Texture2D)tx;
 			GUI.Label(rect, tit, st);
@@ -841,9 +826,8 @@ public class DefaultGUI : MonoBehaviour
 			{
 				//Si no dibuja en negro por algun motivo
 				float lastA = GUI.color.a;
-				float a = alpha;
 				Color col = GUI.color;
-				col.a = a;
+				col.a = alpha;
 				GUI.color = col;
 				
 				//Uso branding en negro porque si no al tener un color multiplica con el alpha
@@ -882,9 +866,8 @@ public class DefaultGUI : MonoBehaviour
 				
 				//Si no dibuja en negro por algun motivo
 				float lastA = GUI.color.a;
-				float a = alpha;
 				Color col = GUI.color;
-				col.a = a;
+				col.a = alpha;
 				GUI.color = col;
 				
 				//Uso branding en negro porque si no al tener un color multiplica con el alpha
@@ -921,9 +904,8 @@ public class DefaultGUI : MonoBehaviour
 			
 			//Si no dibuja en negro por algun motivo
 			float lastA = GUI.color.a;
-			float a = alpha;
 			Color col = GUI.color;
-			col.a = a;
+			col.a = alpha;
 			GUI.color = col;
 
 			bool r = GUI.Button(rect_shrink, label, st);
@@ -947,7 +929,7 @@ public class DefaultGUI : MonoBehaviour
 	
 		public virtual void animAppearLeft(float size) {
 			rect.xMin = (-1+size)*tx.width*xp + offx*xp;
-			rect.xMax = ((0)+size)*tx.width*xp + offx*xp;   
+			rect.xMax = size*tx.width*xp + offx*xp;   
 		}
 	
 		public virtual void animAppearRight(float size) {
@@ -956,8 +938,8 @@ public class DefaultGUI : MonoBehaviour
 		}
 	
 		public virtual void animAppearTop(float size) {
-			rect.yMin = ((-1)+size)*tx.height*yp + offy*yp;
-			rect.yMax = ((0)+size)*tx.height*yp + offy*yp;   
+			rect.yMin = (-1+size)*tx.height*yp + offy*yp;
+			rect.yMax = size*tx.height*yp + offy*yp;   
 		}
 	
 		public virtual void animAppearBottom(float size) {
@@ -1017,8 +999,8 @@ public class DefaultGUI : MonoBehaviour
 			if(selectval >= values.Length)
 				selectval = values.Length-1;
 
-			bprev = new GUIObject("newGUI/boton_previous_petit", TextAnchor.UpperLeft, 0, 0, (GUIStyle)null);
-			bnext = new GUIObject("newGUI/boton_next_petit", TextAnchor.UpperLeft, 0, 0, (GUIStyle)null);
+			bprev = new GUIObject("newGUI/boton_previous_petit", TextAnchor.UpperLeft, 0, 0, null);
+			bnext = new GUIObject("newGUI/boton_next_petit", TextAnchor.UpperLeft, 0, 0, null);
 
 			float w = r.width - bprev.rect.width - bnext.rect.width;
 

@@ -36,8 +36,7 @@ public class Eurocup
 
 	public string ToString () {
 
-		string sFase = string.Empty;
-		sFase = "<datos id=\""+id+"\" equipo=\""+equipo+"\" fase=\""+fase+"\" jornada=\""+jornada+"\" dificultad=\""+dificultad+"\" tiempo_partidos=\""+tiempo_partidos+"\" />\n";
+		string sFase = "<datos id=\""+id+"\" equipo=\""+equipo+"\" fase=\""+fase+"\" jornada=\""+jornada+"\" dificultad=\""+dificultad+"\" tiempo_partidos=\""+tiempo_partidos+"\" />\n";
 		foreach (Fase myfase in fases)
 		{
 			sFase += myfase.ToString ()+"\n";
@@ -47,10 +46,7 @@ public class Eurocup
 	}
 
 	public static string[] listCompetitions(){
-		string[] ficheros = Directory.GetFiles (Application.persistentDataPath, "eurocup*.xml");
-		
-		
-		return ficheros;
+		return Directory.GetFiles (Application.persistentDataPath, "eurocup*.xml");
 	}
 
 	public void save ()

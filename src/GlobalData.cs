@@ -131,7 +131,6 @@ public class GlobalData : MonoBehaviour {
 	}
 
 	public static void goToInterstital (string next, string msg){
-		int NumExecutions = PlayerPrefs.GetInt("NumExecutions", 0);
 		if (isLite) {
 			interstitialMsg = msg;
 			nextScene = next;

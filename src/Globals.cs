@@ -214,8 +214,7 @@ public class Globals : MonoBehaviour {
 
 	public static byte[] loadTactic(string fileName) {
 		TextAsset file = (TextAsset)Resources.Load(fileName, typeof(TextAsset));
-		byte[] data = file.bytes;
-		return data;
+		return file.bytes;
 	}
 
 	public Transform getTransform(Transform obj, string mesh){	
@@ -529,12 +528,12 @@ public class Globals : MonoBehaviour {
 		GuiStaticFunctions.showLabel(localRect.x,localRect.y,localRect.width, localRect.height, 18, localGoals, false);
 		GuiStaticFunctions.showLabel(visitorRect.x,visitorRect.y,visitorRect.width, visitorRect.height, 18, visitorGoals, false);
 		
-		int totalMinuts = (int) (time / 60);
+		int totalMinuts = time / 60;
 		
-		minutes = ((int)(time / 60)).ToString();
+		minutes = (time / 60).ToString();
 		if(minutes.Length == 1) minutes = "0" + minutes;
 		
-		seconds = ((int)(time % 60)).ToString();
+		seconds = (time % 60).ToString();
 		if(seconds.Length == 1) seconds = "0" + seconds;
 		
 		if (current_half == 0 && totalMinuts >= 45) {
@@ -881,8 +880,7 @@ public class Globals : MonoBehaviour {
 
 		}
 		
-		Vector3 hands = keeper0Hands.position;
-		setKeepersHandPosition(hands.x, keeper0Hands.position.y, keeper0Hands.position.z, keeper1Hands.position.x, keeper1Hands.position.y, keeper1Hands.position.z,GlobalData.keeperCollisionTeam1, GlobalData.keeperCollisionTeam2);
+		setKeepersHandPosition(keeper0Hands.position.x, keeper0Hands.position.y, keeper0Hands.position.z, keeper1Hands.position.x, keeper1Hands.position.y, keeper1Hands.position.z,GlobalData.keeperCollisionTeam1, GlobalData.keeperCollisionTeam2);
 		
 		GlobalData.keeperCollisionTeam1 = false;
     	GlobalData.keeperCollisionTeam2 = false;

@@ -48,7 +48,6 @@ public class LocaleManager
 	}
 	
 	public static string getLiteral(string key, string lab1, string val1){
-		string key2 = key;
 		Dictionary<string, string> labels = new Dictionary<string, string>();
 		labels.Add(lab1, val1);
 		return getLiteral (key, labels);
@@ -56,7 +55,6 @@ public class LocaleManager
 		
 	public static string getLiteral(string key, string lab1, string val1, string lab2, string val2)
 	{
-		string key2 = key;
 		Dictionary<string, string> labels = new Dictionary<string, string>();
 		labels.Add(lab1, val1);
 		labels.Add(lab2, val2);
@@ -65,7 +63,6 @@ public class LocaleManager
 
 	public static string getLiteral(string key, string lab1, string val1, string lab2, string val2, string lab3, string val3)
 	{
-		string key2 = key;
 		Dictionary<string, string> labels = new Dictionary<string, string>();
 		labels.Add(lab1, val1);
 		labels.Add(lab2, val2);

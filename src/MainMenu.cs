@@ -49,7 +49,7 @@ public class MainMenu : DefaultGUI {
 			if(es_AS)
 			{
 				float w=Screen.width;
-				float h=((float)w)*asTexture.height/asTexture.width;
+				float h=w*asTexture.height/asTexture.width;
 				float y=(Screen.height-h)/2;
 				asRect=new Rect(0,y,w,h);
 			}

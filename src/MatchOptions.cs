@@ -23,7 +23,7 @@ public class MatchOptions : DefaultGUI
         base.title = "Options";
         base.title_anim = true;
         this.bar = new DefaultGUI.GUIObject("newGUI/fondo_box", TextAnchor.MiddleCenter, 0f, 0f, null);
-        this.rtitle = new Rect((float)160 * DefaultGUI.xp, (float)350 * DefaultGUI.yp + this.bar.rect.yMin, (float)600 * DefaultGUI.xp, (float)40 * DefaultGUI.yp);
+        this.rtitle = new Rect(160 * DefaultGUI.xp, 350 * DefaultGUI.yp + this.bar.rect.yMin, 600 * DefaultGUI.xp, 40 * DefaultGUI.yp);
         int difficulty = PlayerPrefs.GetInt("DifficultyLevel", 0);
         int duration = PlayerPrefs.GetInt("Duration", 1);
         float difficultyTop = 430f;
@@ -35,20 +35,20 @@ public class MatchOptions : DefaultGUI
             durationTop = 470f;
             typeTop = 530f;
         }
-        this.dificultat = new DefaultGUI.GUISelect(new Rect((float)220 * DefaultGUI.xp, this.bar.rect.yMin + difficultyTop * DefaultGUI.yp, (float)500 * DefaultGUI.xp, (float)220 * DefaultGUI.yp), new string[]
+        this.dificultat = new DefaultGUI.GUISelect(new Rect(220 * DefaultGUI.xp, this.bar.rect.yMin + difficultyTop * DefaultGUI.yp, 500 * DefaultGUI.xp, 220 * DefaultGUI.yp), new string[]
         {
             "easy",
             "medium",
             "hard"
         }, difficulty, "Difficulty");
-        this.duracion = new DefaultGUI.GUISelect(new Rect((float)220 * DefaultGUI.xp, this.bar.rect.yMin + durationTop * DefaultGUI.yp, (float)500 * DefaultGUI.xp, (float)220 * DefaultGUI.yp), new string[]
+        this.duracion = new DefaultGUI.GUISelect(new Rect(220 * DefaultGUI.xp, this.bar.rect.yMin + durationTop * DefaultGUI.yp, 500 * DefaultGUI.xp, 220 * DefaultGUI.yp), new string[]
         {
             "3 min",
             "5 min",
             "10 min",
             "15 min"
         }, duration, "Match length");
-        this.tipo = new DefaultGUI.GUISelect(new Rect((float)220 * DefaultGUI.xp, this.bar.rect.yMin + typeTop * DefaultGUI.yp, (float)500 * DefaultGUI.xp, (float)220 * DefaultGUI.yp), new string[]
+        this.tipo = new DefaultGUI.GUISelect(new Rect(220 * DefaultGUI.xp, this.bar.rect.yMin + typeTop * DefaultGUI.yp, 500 * DefaultGUI.xp, 220 * DefaultGUI.yp), new string[]
         {
             "Official",
             "Random"

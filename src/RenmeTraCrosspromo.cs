@@ -174,11 +174,11 @@ using System;
 			// the install cap must pass as well.
 			if ( minutes_diff > (hour_cap*60))
 			{
-				return true && FirstSessionCap();
+				return FirstSessionCap();
 			}
 			return false;
 		}
-		return true && FirstSessionCap();
+		return FirstSessionCap();
 	}
 	 
  }

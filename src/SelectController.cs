@@ -191,12 +191,12 @@ public class SelectController : DefaultGUI
                 if (GlobalData.controller_team1.Equals("touch"))
                 {
                     GlobalData.controller_team1 = string.Empty;
-                    this.button_tactile.rect.x = (float)Screen.width * 0.5f - this.button_tactile.rect.width * 0.5f;
+                    this.button_tactile.rect.x = Screen.width * 0.5f - this.button_tactile.rect.width * 0.5f;
                 }
                 else if (GlobalData.controller_team2.Equals("touch"))
                 {
                     GlobalData.controller_team2 = string.Empty;
-                    this.button_tactile.rect.x = (float)Screen.width * 0.5f - this.button_tactile.rect.width * 0.5f;
+                    this.button_tactile.rect.x = Screen.width * 0.5f - this.button_tactile.rect.width * 0.5f;
                 }
                 else if (GlobalData.controller_team1.Equals(string.Empty))
                 {
@@ -210,14 +210,14 @@ public class SelectController : DefaultGUI
                 }
             }
         }
-        if ((float)this.last_change + this.changetimeout < Time.realtimeSinceStartup)
+        if (this.last_change + this.changetimeout < Time.realtimeSinceStartup)
         {
             if (CustomInputManager.GetAxis("X", 0) < -0.4f)
             {
                 if (GlobalData.controller_team2.Equals("pad1"))
                 {
                     GlobalData.controller_team2 = string.Empty;
-                    this.button_pad1.rect.x = (float)Screen.width * 0.5f - this.button_pad1.rect.width * 0.5f;
+                    this.button_pad1.rect.x = Screen.width * 0.5f - this.button_pad1.rect.width * 0.5f;
                     this.last_change = Time.realtimeSinceStartup;
                 }
                 else if (GlobalData.controller_team1.Equals(string.Empty))
@@ -232,7 +232,7 @@ public class SelectController : DefaultGUI
                 if (GlobalData.controller_team1.Equals("pad1"))
                 {
                     GlobalData.controller_team1 = string.Empty;
-                    this.button_pad1.rect.x = (float)Screen.width * 0.5f - this.button_pad1.rect.width * 0.5f;
+                    this.button_pad1.rect.x = Screen.width * 0.5f - this.button_pad1.rect.width * 0.5f;
                     this.last_change = Time.realtimeSinceStartup;
                 }
                 else if (GlobalData.controller_team2.Equals(string.Empty) && GlobalData.state == GameState.SELECT_CONTROL_TEAM2)
@@ -247,7 +247,7 @@ public class SelectController : DefaultGUI
                 if (GlobalData.controller_team2.Equals("pad2"))
                 {
                     GlobalData.controller_team2 = string.Empty;
-                    this.button_pad2.rect.x = (float)Screen.width * 0.5f - this.button_pad2.rect.width * 0.5f;
+                    this.button_pad2.rect.x = Screen.width * 0.5f - this.button_pad2.rect.width * 0.5f;
                     this.last_change = Time.realtimeSinceStartup;
                 }
                 else if (GlobalData.controller_team1.Equals(string.Empty))
@@ -262,7 +262,7 @@ public class SelectController : DefaultGUI
                 if (GlobalData.controller_team1.Equals("pad2"))
                 {
                     GlobalData.controller_team1 = string.Empty;
-                    this.button_pad2.rect.x = (float)Screen.width * 0.5f - this.button_pad2.rect.width * 0.5f;
+                    this.button_pad2.rect.x = Screen.width * 0.5f - this.button_pad2.rect.width * 0.5f;
                     this.last_change = Time.realtimeSinceStartup;
                 }
                 else if (GlobalData.controller_team2.Equals(string.Empty) && GlobalData.state == GameState.SELECT_CONTROL_TEAM2)

@@ -27,8 +27,8 @@ public class Tactic {
 		// Scanning skips nine leading bytes and the last eleven, and reads the rest in 35-byte
 		// blocks, one per position.
 		for (int i = index ; i < bytes.Length - 11; i++) {
-			int x = ((int)bytes [i] & 0xf0)>> 4;
-			int y = ((int)bytes [i] & 0x0f);
+			int x = (bytes [i] & 0xf0)>> 4;
+			int y = (bytes [i] & 0x0f);
 			
 			int conta = i - index;
 			int block = (int)Mathf.Floor(conta/35);

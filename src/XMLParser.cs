@@ -94,8 +94,7 @@ public class XMLParser : MonoBehaviour
     private static byte[] loadXML(string fileName)
     {
         TextAsset textAsset = (TextAsset)Resources.Load(fileName, typeof(TextAsset));
-        byte[] bytes = textAsset.bytes;
-        return bytes;
+        return textAsset.bytes;
     }
 
     private static void StartEncoders()
@@ -177,8 +176,7 @@ public class XMLParser : MonoBehaviour
         int y = getValueInt("y");
         bool open = (getValueInt("open") == 1);
 
-        Team t = new Team(id, name, country, skin, flag, level, tacticPath, x, y, open);
-        return t;
+        return new Team(id, name, country, skin, flag, level, tacticPath, x, y, open);
     }
 
     public static string dameNombre(){

@@ -45,7 +45,7 @@ public class guiPenalty : MonoBehaviour {
 		GlobalData.pauseState = false;
 
 		logoStriker = (Texture2D) Resources.Load ("newGUI/logo_striker_soccer", typeof(Texture2D));
-		logoRect = new Rect (Screen.width * 0.01f, Screen.width * 0.01f, Screen.width * 0.15f, Screen.width * 0.15f *(float)logoStriker.height / (float)logoStriker.width);
+		logoRect = new Rect (Screen.width * 0.01f, Screen.width * 0.01f, Screen.width * 0.15f, Screen.width * 0.15f *logoStriker.height / logoStriker.width);
 		logoStyle = new GUIStyle ();
 		logoStyle.normal.background = logoStriker;
 
@@ -206,7 +206,7 @@ public class guiPenalty : MonoBehaviour {
 			GUI.Label (pausePastillaPlayRect, "RESUME", pauseStyle);
 			pausePastillaPlayRect.y = playy;
 
-			//BotÃ³ exit
+			//Botó exit
 			
 			Rect exitButton = pausePastillaExitRect;
 			
