@@ -34,7 +34,7 @@ public class Eurocup
 		}
 	}
 
-	public string ToString () {
+	override public string ToString () {
 
 		string sFase = "<datos id=\""+id+"\" equipo=\""+equipo+"\" fase=\""+fase+"\" jornada=\""+jornada+"\" dificultad=\""+dificultad+"\" tiempo_partidos=\""+tiempo_partidos+"\" />\n";
 		foreach (Fase myfase in fases)

@@ -10,7 +10,7 @@ public class Fase
 
 	public Fase () { }
 
-	public string ToString () {
+	override public string ToString () {
 		string sFase = string.Empty;
 
 		if (grupos!=null)
