@@ -175,14 +175,14 @@ public class InAppPayments : MonoBehaviour {
         Debug.Log("ProductsList " + GlobalPayments.ProductsList);
         Debug.Log("ProductsList " + GlobalPayments.ProductsList.Length);
 
-        string[] facebookIds = new string[GlobalPayments.ProductsList.Length];
+        string[] productIds = new string[GlobalPayments.ProductsList.Length];
 
         for (int i = 0; i < GlobalPayments.ProductsList.Length; i++) {
-            facebookIds[i] = GlobalPayments.ProductsList[i].name_id;
+            productIds[i] = GlobalPayments.ProductsList[i].name_id;
             Debug.Log(GlobalPayments.ProductsList[i].name_id);
         }
 
-        AmazonIAPManager.products = facebookIds;
+        AmazonIAPManager.products = productIds;
         AmazonIAPManager.initiateItemDataRequest();
     }
 
